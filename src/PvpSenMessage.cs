@@ -1,0 +1,837 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using DG.Tweening;
+using SUIFW;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Random = UnityEngine.Random;
+
+public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDragHandler
+{
+    private static PvpSenMessage _instance;
+
+    private List<PvPLevelDats> data;
+    public ScrollRect ScrollRect;
+    public GameObject PvpPrefab;
+    public GameObject VSPanel;
+    public Transform Con;
+    public RectTransform rect;
+    public RectTransform Thisrect;
+    public RectTransform MoverectTransform;
+    public GridLayoutGroup GridLayoutGroup;
+    
+    
+    
+    private ItemStsus ItemStsus;
+    //记录按下的起始坐标
+    private Vector2 StartPos;
+
+    
+    public Text PlayerName;
+    public Text NpcName;
+    private GamEnum.PvpType m_PvpType;
+    private List<PvpStage> pvpStages;
+    public Image playerIcon;
+    private Tween PvpCloseImage;
+    private Tween PvpClosText;
+    public Button btn_Close;
+    private bool ismove;
+
+    private Tween m_Tween;
+
+    
+    public Transform PvpHintCon;
+    public Button WavePanelCloseButton;
+    public GameObject TimeLimitPvp;
+    public GameObject ClassicPvp;
+    public GameObject ShotPvP;
+    public Image TimepVp;
+    public Image ClassicpVp;
+    public Image pvpPanelClose;
+    public ClickMove[] clickMoves;
+    public GameObject LevelselectPanel;
+    public GameObject pvpTypePanel;
+    public GameObject VSShowClose;
+    private Tween vstween;
+    public Text playerScore;
+    public Text NpcScore;
+    public Text PlyerAwared;
+    public Text NpcAwared;
+    public Text MaxAwared;
+    public Text PalyeRMaxScore;
+    public Text ClosePanelText;
+    public GameObject G;
+    public GameObject L;
+    private bool AudioLoopPlay;
+    private ClickMove ClickMove;
+    private MessageCentre.MessUpdate messUpdate;
+    
+    void Awake()
+    {
+        _instance = this;
+    }
+    void OnEnable()
+    {
+        m_PvpType = GamEnum.PvpType.One;
+        PanelMove(true);
+        NotReachableReset();
+        pvpStages = MonoSingleton<GameManager>.Instance.ReadPvpStageList;
+        MonoSingleton<GameManager>.Instance.SetamePattern = GamEnum.GamePattern.Common;
+        ResetPvPanel();
+    }
+    // Use this for initialization
+    void Start()
+    {
+        GCanvas = G.GetComponent<CanvasGroup>();
+        LCanvas = L.GetComponent<CanvasGroup>();
+        PvpMananger.Get().DataInitialize();
+        Thisrect = transform.GetComponent<RectTransform>();
+        ButtonAddEvent();
+    }
+
+    public void Move(Vector2 vector2)
+    {
+        //拖动的距离大于item宽度，则切换item
+        if (Mathf.Abs(MoverectTransform.localPosition.x) - Mathf.Abs(StartPos.x) > 0)
+        {
+            if (Mathf.Abs(MoverectTransform.localPosition.x) - Mathf.Abs(StartPos.x) > 300)
+            {
+                //上一个page
+                MoverectTransform.localPosition = new Vector3(MoverectTransform.localPosition.x - GridLayoutGroup.cellSize.x, MoverectTransform.localPosition.y,0);
+                StartPos = MoverectTransform.localPosition;
+            }
+        }
+        else
+        {
+            if (Mathf.Abs(MoverectTransform.localPosition.x) - Mathf.Abs(StartPos.x) < 0)
+            {
+                if (Mathf.Abs(MoverectTransform.localPosition.x) - Mathf.Abs(StartPos.x) > 300)
+                {
+                    MoverectTransform.localPosition = new Vector3(MoverectTransform.localPosition.x + GridLayoutGroup.cellSize.x, MoverectTransform.localPosition.y, 0);
+                }
+            }
+        }
+    }
+
+    public void CloseHint(GamEnum.PvpHintType pvpHintType)
+    {
+        if (pvpHintType == GamEnum.PvpHintType.LevelClose)
+        {
+            return;
+        }
+        if (!(SaveData.Instance.PvpCloseHint && SaveData.Instance.PvpLevelHint))
+        {
+            var minus = PvpHintCon.transform.GetComponent<RectTransform>().localPosition;
+            if (pvpHintType == GamEnum.PvpHintType.LevelClose)
+            {
+                
+                minus.y = 300;
+                PvpHintCon.transform.GetComponent<RectTransform>().localPosition = minus;
+                ClosePanelText.text = GameDefines.PvpCloseLevelPanelHint;
+
+            }
+            else if (pvpHintType == GamEnum.PvpHintType.PanelClose)
+            {
+                minus.y = -819;
+                minus.x = -32;
+                PvpHintCon.transform.GetComponent<RectTransform>().localPosition = minus;
+                ClosePanelText.text = GameDefines.PvpClosePanelHint;
+            }
+            PvpCloseHint.gameObject.SetActive(true);
+            ClosePanelText.gameObject.SetActive(true);
+            ClosePanelText.transform.localEulerAngles=new Vector3(0.5f,0.5f,0.5f);
+            var dis = PvpCloseHint.transform.localEulerAngles;
+             dis.z = 50;
+            PvpClosText = ClosePanelText.transform.DOScale(new Vector3(1.3f, 1.3f, 1.3f), 1f).SetEase(Ease.InOutQuad).SetLoops(6, LoopType.Yoyo);
+            if (pvpHintType== GamEnum.PvpHintType.PanelClose)
+            {
+                PvpCloseImage = PvpCloseHint.transform
+                    .DOLocalMoveX(229, 1f).SetEase(Ease.Linear).SetLoops(6, LoopType.Yoyo).OnComplete(() =>
+                    {
+                        ClosePanelDataSet(pvpHintType);
+                    });
+            }
+            
+            if (pvpHintType == GamEnum.PvpHintType.LevelClose)
+            {
+                PvpCloseImage = PvpCloseHint.transform.DORotate(dis, 1, RotateMode.Fast).SetEase(Ease.Linear).SetLoops(6, LoopType.Yoyo).OnComplete(() =>
+                {
+                    ClosePanelDataSet(pvpHintType);
+                });
+            }
+     
+        }
+    }
+
+    public void ClosePanelDataSet(GamEnum.PvpHintType pvpHintType)
+    {
+        if (!(SaveData.Instance.PvpCloseHint && SaveData.Instance.PvpLevelHint))
+        {
+            ClosePanelText.gameObject.SetActive(false);
+            PvpCloseHint.gameObject.SetActive(false);
+            if (pvpHintType == GamEnum.PvpHintType.PanelClose)
+            {
+                SaveData.Instance.PvpCloseHint = true;
+            }
+            else
+            {
+                SaveData.Instance.PvpLevelHint = true;
+            }
+
+            PvpCloseImage.Kill();
+            PvpClosText.Kill();
+        }
+     }
+    public Image PvpCloseHint;
+    void ButtonAddEvent()
+    {
+       EventTriggerListener.Get(TimeLimitPvp).onClick =(a)=>
+        {
+            MonoSingleton<AudioManager>.Instance.AudioPlay(AudioType.Click);
+            SetPvpTypeData(GamEnum.PvpType.TimeLimitPvp);
+        };
+        EventTriggerListener.Get(ClassicPvp).onClick = (a) =>
+        {
+            MonoSingleton<AudioManager>.Instance.AudioPlay(AudioType.Click);
+            SetPvpTypeData(GamEnum.PvpType.ClassicPvp);
+        };
+        EventTriggerListener.Get(ShotPvP).onClick = (a) =>
+        {
+            MonoSingleton<AudioManager>.Instance.AudioPlay(AudioType.Click);
+            SetPvpTypeData(GamEnum.PvpType.ShotPvP);
+        };
+        EventTriggerListener.Get(G).onClick = (a) =>
+        {
+            MonoSingleton<AudioManager>.Instance.AudioPlay(AudioType.Click);
+            Move(5);
+            GCanvas.DOFade(0.5f, 0.2f).SetEase(Ease.Linear).OnComplete(() =>
+            {
+                GCanvas.DOFade(1, 0.2f).SetEase(Ease.Linear).SetAutoKill();
+            });
+        };
+        EventTriggerListener.Get(L).onClick = (a) =>
+        {
+            MonoSingleton<AudioManager>.Instance.AudioPlay(AudioType.Click);
+            Move(-5);
+            LCanvas.DOFade(0.5f, 0.2f).SetEase(Ease.Linear).OnComplete(() =>
+            {
+                LCanvas.DOFade(1, 0.2f).SetEase(Ease.Linear).SetAutoKill();
+            });
+        };
+        EventTriggerListener.Get(VSShowClose).onClick = (a) =>
+        {
+            MonoSingleton<AudioManager>.Instance.AudioPlay(AudioType.Click);
+            TaskMananger.PvpType1 = GamEnum.PvpType.One;
+            VSPanel.SetActive(false);
+            vstween?.Kill();
+        };
+        EventTriggerListener.Get(PvpClose.gameObject).onDrag= (a) =>
+        {
+            PanelMove(false);
+        };
+        
+        btn_Close.onClick.AddListener(() =>
+        {
+            MonoSingleton<AudioManager>.Instance.PlaySound(AudioType.Click);
+            PanelMove(false);
+        });
+        DataShow();
+    }
+
+    public void ResetPvPanel()
+    {
+        if (PvpMananger.Get().PvpReset)
+        {
+            DataShow();
+            SetPvpTypeData(PvpMananger.Get().PvpType);
+            PvpMananger.Get().PvpReset = false;
+        }
+        else
+        {
+            SetPvpTypeData(GamEnum.PvpType.TimeLimitPvp);
+        }
+    }
+
+    void DataShow()
+    {
+        ClassicpVp.gameObject.SetActive(GetPvPStatus(GamEnum.PvpType.ClassicPvp)?false:true);
+      
+        TimepVp.gameObject.SetActive(GetPvPStatus(GamEnum.PvpType.ShotPvP)?false:true);
+        PalyeRMaxScore.text = MonoSingleton<GameManager>.Instance.PlayerScore1+"";
+    
+    }
+    
+    public MessageCentre.MessUpdate ResetPvPPanel(GamEnum.PvpType shotPvP)
+    {
+        messUpdate= () =>
+        {
+            SetPvpTypeData(shotPvP);
+            return true;
+        };
+        return messUpdate;
+    }
+
+    public Image PvpClose;
+    bool GetPvPStatus(GamEnum.PvpType pvpType)
+    {
+        switch (pvpType)
+        {
+            case GamEnum.PvpType.TimeLimitPvp:
+                return true;
+            case GamEnum.PvpType.ClassicPvp:
+                return MonoSingleton<GameManager>.Instance.PlayerScore1 > 20? true :false;
+            case GamEnum.PvpType.ShotPvP:
+                return MonoSingleton<GameManager>.Instance.PlayerScore1 > 10 ? true :false;
+               
+        }
+        
+        return false;
+    }
+
+    void NotReachableReset()
+    {
+        if (Application.internetReachability == NetworkReachability.NotReachable)
+        {
+            foreach (var VARIABLE in images)
+            {
+                VARIABLE.gameObject.SetActive(true);
+            }
+        }
+        else
+        {
+            foreach (var VARIABLE in images)
+            {
+                VARIABLE.gameObject.SetActive(false);
+            }
+        }
+
+
+    }
+    public List<Image> images;
+    void SetPvpTypeData(GamEnum.PvpType pvPType)
+    {
+        if (Application.internetReachability == NetworkReachability.NotReachable)
+        {
+            NotReachableReset();
+            UIHintMananger._instance.SetShowData("UNCONNECTED");
+            return;
+        }
+        var mpvpType = GamEnum.GamePattern.Common;
+        var IscommonPVP = GetPvPStatus(pvPType);
+        if (pvPType == GamEnum.PvpType.ShotPvP)
+        {
+              mpvpType = GamEnum.GamePattern.PvpRace;
+             
+              if (!IscommonPVP)
+              {
+                  UIHintMananger._instance.SetShowData("10 SCORES TO UNLOCK");
+                  
+              }
+        }
+        else if (pvPType == GamEnum.PvpType.ClassicPvp)
+        {
+            mpvpType = GamEnum.GamePattern.PvpClassic;
+            if (!IscommonPVP)
+            {
+                UIHintMananger._instance.SetShowData("20 SCORES TO UNLOCK");
+
+            }
+
+        }
+        else if (pvPType == GamEnum.PvpType.TimeLimitPvp)
+        {
+            IscommonPVP = true;
+            TaskMananger.PvpType1 = GamEnum.PvpType.TimeLimitPvp;
+            mpvpType = GamEnum.GamePattern.Pvp;
+        }
+
+       if (MonoSingleton<GameManager>.Instance.SetamePattern == mpvpType)
+        {
+            return;
+        }
+
+       MonoSingleton<GameManager>.Instance.SetamePattern = IscommonPVP? mpvpType:MonoSingleton<GameManager>.Instance.SetamePattern;
+        ToggleReset(pvPType);
+        
+        //查看获取pvp的状态
+     
+        if (!IscommonPVP)
+        {
+            return;
+        }
+        TaskMananger.PvpType1 = pvPType;
+        LevelselectPanel.SetActive(true);
+        PvpMananger.Get().PvpType = pvPType;
+        m_PvpType = pvPType;
+        int childCount = Con.childCount;
+
+        ItemDic.Clear();
+
+        for (int i = 0; i < childCount; i++)
+            
+        {
+            var dis = Con.GetChild(i);
+           
+            ItemStsus=dis.GetComponent<ItemStsus>();
+            var pvpStage = new PvpStage();
+            pvpStage = pvpStages[i];
+            ItemStsus.ResetTextShow(pvpStage, pvPType);
+            if (!PvpMananger.Get().GetWaveIsUnk(pvpStage.Num))
+            {
+                if (MonoSingleton<GameManager>.Instance.PvpNowScore >= pvpStage.Unlock)
+                {
+                    PvpMananger.Get().SetunlockLevel(pvpStage.Num, true);
+                }
+            }
+
+            //如果已解锁则可以点击进入战斗 没有解锁则提示要多少分数解锁
+            EventTriggerListener.Get(dis.transform.Find("OpenGame").gameObject).onClick = (a) =>
+            {
+                MonoSingleton<AudioManager>.Instance.AudioPlay(AudioType.Click);
+                if (!SaveData.Instance.PvpLevelHint)
+                {
+                    ClosePanelDataSet(GamEnum.PvpHintType.LevelClose);
+                }
+                Parameterinsatcen();
+                if (PvpMananger.Get().GetWaveIsUnk(pvpStage.Num))
+                {
+                    
+                    if (MonoSingleton<GameManager>.Instance.SetGetPlayerGold1 >= pvpStage.Infee)
+                    {
+                        VSShow(pvpStage,1);
+                    
+                    
+                    }
+                    else
+                    {
+                        UIHintMananger._instance.SetShowData("MONEY ARE NOT ENOUGH");
+                    }
+                }
+                else
+                {
+                    UIHintMananger._instance.SetShowData(PvpMananger.Get().GetWaveIsUnk(pvpStage.Num,true) +" SCORES UNLOCK ");
+                   
+                }
+            };
+            EventTriggerListener.Get(dis.transform.Find("Abs").gameObject).onClick = (a) =>
+            {
+                MonoSingleton<AudioManager>.Instance.AudioPlay(AudioType.Click);
+                Parameterinsatcen();
+                if (PvpMananger.Get().GetWaveIsUnk(pvpStage.Num))
+                {
+                    StopAllCoroutines();
+                    StartCoroutine(waitToOpenPvp(pvpStage));
+
+                }
+                else
+                {
+                    UIHintMananger._instance.SetShowData("PLEASE UNLOCK");
+                }
+            };
+            ItemDic.Add(i + string.Empty, ItemStsus);
+        }
+        
+        
+
+        PvPClickMove(pvPType);
+       
+    }
+    
+    void VSShow(PvpStage pvpStage,int v)
+    {
+        
+        VSPanel.SetActive(true);
+     
+        playerScore.text = SaveData.Instance.PvpMaxScore + string.Empty;
+        MaxAwared.text = string.Empty;
+        NpcScore.text = string.Empty;
+        NpcAwared.text= PlyerAwared.text = pvpStage.Reward/2 + string.Empty;
+        VSPanel.transform.SetAsLastSibling();
+        PlayerName.text = SaveData.Instance.PlayerName;
+            NpcName.text =string.Empty;
+        
+
+            var playericonstring = SaveData.Instance.PlayerIcon;
+            Debug.LogError(playericonstring);
+                playerIcon.sprite =Resources.Load<Sprite>("UiIcon/"+playericonstring);
+   
+    
+        
+        
+       PvpMananger.Get().PvpStage = pvpStage;
+        
+        
+       int rectchild = rect.childCount;
+       float itemheight = rect.GetChild(0).transform.GetComponent<RectTransform>().sizeDelta.x;
+        
+        
+       int index = Random.Range(rectchild-2, rectchild);
+        float time = index * this.time;
+        var dis = rect.transform.localPosition;
+        dis.y = 0;
+        rect.transform.localPosition = dis;
+ 
+        GorldCount = pvpStage.Infee;
+        DebugHelp.DebugLogError(MonoSingleton<GameManager>.Instance.PlayerScore1+"     玩家数据", this);
+        var p = PvpMananger.Get().GetPvPNpc(MonoSingleton<GameManager>.Instance.PlayerScore1);
+        PvpMananger.Get().NpcData = p;
+        RankPerson person =p;
+        DebugHelp.DebugLogError(person.Num + "  / " + person.Score+"     排名 +分数", this);
+        try
+        {
+            rect.GetChild(index).transform.Find("PIcon").GetComponent<Image>().sprite =
+                Resources.Load<Sprite>("UiIcon/" + p.NpcIcon);
+            
+        }
+        catch (Exception)
+        {
+            DebugHelp.DebugLogError("没有次头像", this);
+            
+        }
+       
+        
+        MonoSingleton<AudioManager>.Instance.AudioPlay(AudioType.PiPei,true,0.3f);
+        DebugHelp.DebugLogError(index*itemheight+"        indexWWW", this);
+        vstween = rect.transform.DOLocalMoveY(index* itemheight, time).SetEase(Ease.Linear).OnComplete(
+            () =>
+            {
+                var car = rect.transform.localPosition;
+                car.y = index * itemheight;
+                rect.transform.localPosition = car;
+                MonoSingleton<AudioManager>.Instance.StopMusicPlay();
+                NpcName.text = person.Name;
+                NpcScore.text = person.Score+string.Empty;
+                vstween = DOTween.To(() => delayTiem, x => delayTiem = x, 0, delayTiem).SetEase(Ease.Linear).OnComplete(
+                    () =>
+                    {
+                        StartCoroutine("GorldReset");
+                        DOTween.To(() => MaxGrld, x => MaxGrld = x, pvpStage.Reward,changeTime).SetEase(Ease.Linear).OnComplete(
+                            () =>
+                            {
+                                MaxAwared.text =
+                                    pvpStage.Reward+string.Empty;
+                            });
+                        vstween = DOTween.To(() => GorldCount, x => GorldCount = x, 0, changeTime).SetEase(Ease.Linear).OnComplete(
+                            ()=>
+                                {
+                                    StopCoroutine("GorldReset");
+                                    PlyerAwared.text = "0";
+                                    NpcAwared.text = "0";
+                                    CutScene(pvpStage.LevelPrefab);
+                                    if (v == 1)
+                                    {
+                                        MonoSingleton<GameManager>.Instance.SetGetPlayerGold1 =
+                                            -pvpStage.Infee;
+ 
+                                    }
+                                    else
+                                    {
+                                        var infee = pvpStage.Infee - 600;
+                                        infee = infee >= 0 ? infee : 0;
+                                        MonoSingleton<GameManager>.Instance.SetGetPlayerGold1 =
+                                            -infee;
+                                       
+                                    }
+                                });
+                    });
+            });
+    }
+
+    IEnumerator waitToOpenPvp(PvpStage pvpStage)
+    {
+        Debug.LogError("等着播广告");
+        MonoSingleton<GameManager>.Instance.WhitchAd = 2;
+
+        if (SaveData.Instance.HasBuySubscrip)
+        {
+            MonoSingleton<GameManager>.Instance.PvpAds = true;
+        }
+        else
+        {
+            UpAdManager.Instance.ShowRewardAd();
+        }
+
+        yield return new WaitUntil(() => { return MonoSingleton<GameManager>.Instance.PvpAds; });
+        VSShow(pvpStage,0);
+        MonoSingleton<GameManager>.Instance.PvpAds = false;
+    }
+    
+    #region 战斗前界面金豆 变化
+    
+        private int GorldCount;
+        private int MaxGrld;
+        private float time = 0.7f;
+        private float delayTiem = 0.6f;
+        private float changeTime = 0.7f;
+        public void Parameterinsatcen()
+        {
+            changeTime = 0.7f;
+            MaxGrld = 0;
+            time = 0.1f;
+            delayTiem = 0.6f;
+        }
+        IEnumerator GorldReset()
+        {
+            yield return null;
+           
+            MaxAwared.text = MaxGrld+string.Empty;
+            NpcAwared.text= PlyerAwared.text = GorldCount +string.Empty;
+            StartCoroutine("GorldReset");
+        }
+
+      
+
+        /// <summary>
+        /// 场景切换
+        /// </summary>
+        /// <param name="levelname"></param>
+        public void CutScene(string levelname)
+        {
+            MonoSingleton<GameManager>.Instance.PvPLevelName = levelname;
+            MonoSingleton<GameManager>.Instance.LoadScene("LoadScene");
+        }
+
+        #endregion
+       
+        
+    /// <summary>
+    /// 外部调用的提示面板切换方法
+    /// </summary>
+    public  void ReSetShow()
+    {
+       SetPvpTypeData(m_PvpType);
+   }
+    
+    private Tween RectMoveTween;
+
+    public void PvPClickMove(GamEnum.PvpType m_pvPType)
+    {
+        if (RectMoveTween != null)
+        {
+            RectMoveTween.Kill();
+        }
+
+        var localPosition = Con.GetComponent<RectTransform>().localPosition;
+        localPosition.x = 0;
+        Con.GetComponent<RectTransform>().localPosition = localPosition;
+        ScrollRect.GetComponent<ScrollRect>().enabled = false;
+        int indexitem = 0;
+        
+        if (PvpMananger.Get().PvpStage ==null)
+        {
+            int md = PvpMananger.Get().GetWaveData();
+            if (md>0)
+            {
+                indexitem = md;
+            }
+        }
+        else
+        {
+            indexitem = PvpMananger.Get().PvpStage.Num;
+        }
+       
+        
+       
+        
+        float targetnumber =0;
+        var curper = Con.GetComponent<RectTransform>().localPosition;
+        
+        if (indexitem>0)
+        {
+            targetnumber =indexitem-1>0?((indexitem-2) * GridLayoutGroup.cellSize.x ) * -1 :0;
+            curper.x = targetnumber;
+            Con.GetComponent<RectTransform>().localPosition = curper;
+            curper.x = ((indexitem-1)* GridLayoutGroup.cellSize.x) * -1;
+          
+        }
+        else
+        {
+            curper.x = 0;
+        }
+        
+        RectMoveTween = Con.GetComponent<RectTransform>().DOLocalMoveX(curper.x, 0.5f).OnComplete(() =>
+        {
+            CutLevelButtonSatusSet();
+        });
+        CutLevelButtonSatusSet();
+    }
+
+    public void PvpClickReset(GamEnum.PvpType m_pvPType)
+    {
+        ScrollRect.transform.DOScale(new Vector3(0, 0, 0), 0.6f).SetEase(Ease.Linear).OnComplete(() =>
+        {
+            ScrollRect.gameObject.SetActive(false);
+        });
+        ScrollRect.GetComponent<ScrollRect>().enabled = true;
+    }
+
+    private Vector3 DragStartPos;
+    #region 拖拽判断
+    public void OnBeginDrag(PointerEventData eventData)
+    {
+        DragStartPos = eventData.position;
+    }
+
+    public void OnEndDrag(PointerEventData eventData)
+    {
+        if (!LevelselectPanel.gameObject.activeSelf)
+        {
+            if (eventData.position.x - DragStartPos.x > 10)
+            {
+                PanelMove(false);
+                return;
+            }
+        }
+
+       
+        
+        
+        
+        Move(eventData.delta.x);
+    }
+
+    public void OnDrag(PointerEventData eventData)
+    {        
+    }
+    #endregion
+    //判断index选择界面按钮方向
+    private bool isMove = false;
+     public void Move( float m_x)
+    {
+        if (isMove)
+        {
+            return;
+        }
+
+        isMove = true;
+        m_Tween?.Kill();
+        var con = Con.GetComponent<RectTransform>();
+        if (m_x < 0)
+        {
+            if (con.localPosition.x <= GridLayoutGroup.cellSize.x * ( ItemDic.Count- 1.5f) * -1)
+            {
+                isMove = false;
+               
+                return;
+            }
+
+            m_Tween = con.DOLocalMoveX(con.localPosition.x - GridLayoutGroup.cellSize.x, 0.5f).SetEase(Ease.OutCubic).OnComplete(() =>
+            {
+                if (con.localPosition.x <= GridLayoutGroup.cellSize.x * (ItemDic.Count - 1.5) * -1)
+                {
+                    isMove = false;
+                    L.gameObject.SetActive(false);
+                }
+                else
+                {
+                    if (!G.gameObject.activeInHierarchy)
+                    {
+                        G.gameObject.SetActive(true);
+                    }
+                    isMove = false;
+                }
+            });
+        }
+        else
+        {
+            if (con.localPosition.x >= 0)
+            {
+                isMove = false;
+             
+                return;
+            }
+
+            m_Tween = con.DOLocalMoveX(con.localPosition.x + GridLayoutGroup.cellSize.x, 0.5f).SetEase(Ease.OutCubic).OnComplete(() =>
+            {
+                if (con.localPosition.x >= 0)
+                {
+                    isMove = false;
+                    G.gameObject.SetActive(false);
+                }
+                else
+                {
+                    if (!L.gameObject.activeInHierarchy)
+                    {
+                        L.gameObject.SetActive(true);
+                    }
+                    isMove = false;
+                }
+            });
+        }
+    }
+
+    public void CutLevelButtonSatusSet()
+    {
+        RectTransform conrectTransform = Con.GetComponent<RectTransform>();
+        if (conrectTransform.localPosition.x <= GridLayoutGroup.cellSize.x * (ItemDic.Count - 1.5) * -1)
+        {
+            L.gameObject.SetActive(false);
+        }
+        else if (conrectTransform.localPosition.x > GridLayoutGroup.cellSize.x * (ItemDic.Count - 1.5) * -1)
+        {
+            L.gameObject.SetActive(true);
+        }
+
+        if (conrectTransform.localPosition.x >= 0)
+        {
+            G.gameObject.SetActive(false);
+        }
+        else if (conrectTransform.localPosition.x < 0)
+        {
+            G.gameObject.SetActive(true);
+        }
+
+    }
+
+    
+    private Dictionary<String,ItemStsus> ItemDic=new Dictionary<string, ItemStsus>();
+    void OnDisable()
+    {
+        MessageCentre.PlaySenMessage("MAINBUTTON");
+        ClosePanelDataSet(GamEnum.PvpHintType.PanelClose);
+        MonoSingleton<UIManager>.Instance.DesMianPnael();
+    }
+    private CanvasGroup GCanvas;
+    private CanvasGroup LCanvas;
+    public CanvasGroup ThisCanvasGroup;
+    public CanvasGroup TimeToggle;
+    public CanvasGroup ClassicToggle;
+    public CanvasGroup ShotToggle;
+    
+
+    /// <summary>
+    /// 界面出现动画
+    /// </summary>
+    public void PanelMove(bool TrueOrrfalse)
+    {
+       
+        if (TrueOrrfalse)
+        {
+            transform.DOLocalMoveX(0, 0.3f).SetEase(Ease.Linear).SetAutoKill().OnComplete(
+                () => { ThisCanvasGroup.DOFade(1, 0.3f).SetEase(Ease.Linear).SetAutoKill(); });
+        }
+        else
+        {
+            ThisCanvasGroup.DOFade(0, 0.1f).SetEase(Ease.Linear).SetAutoKill();
+            transform.DOLocalMoveX((Thisrect.sizeDelta.x), 0.3f).SetEase(Ease.Linear).SetAutoKill().OnComplete(()=> {
+                TaskMananger.PvpType1 = GamEnum.PvpType.One;
+                this.gameObject.SetActive(false);
+            });
+        }
+    }
+    private void ClosePanel()
+    {
+        this.gameObject.SetActive(false);
+    }
+
+    private void ToggleReset(GamEnum.PvpType pvpType)
+    {
+        TimeToggle.alpha = MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.Pvp ? 1 : 0;
+        ClassicToggle.alpha = MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.PvpClassic
+            ? 1
+            : 0;
+        ShotToggle.alpha = MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.PvpRace ? 1 : 0;
+    }
+}
