@@ -538,7 +538,7 @@ public class ArrowController : MonoBehaviour
         NewArrow.transform.localScale = Arrow.transform.localScale;
         NewArrow.transform.localPosition = Arrow.transform.localPosition;
         NewArrow.transform.localEulerAngles = arrowAni.transform.localEulerAngles;
-        NewArrow.GetComponent<Arrow>().GetArrow = (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First) ? GamEnum.ArrowType.Players : GamEnum.ArrowType.Npc;
+        NewArrow.GetComponent<Arrow>().GetArrow = GamEnum.ArrowType.Player;
         NewArrow.SetActive(false);
     }
     private IEnumerator WaitToCreate()

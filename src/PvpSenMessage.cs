@@ -80,6 +80,7 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
         pvpStages = MonoSingleton<GameManager>.Instance.ReadPvpStageList;
         MonoSingleton<GameManager>.Instance.SetamePattern = GamEnum.GamePattern.Common;
         ResetPvPanel();
+        CloseHint(GamEnum.PvpHintType.PanelClose);
     }
     // Use this for initialization
     void Start()

@@ -153,6 +153,7 @@ public class UISelectView : UIBase
         MonoSingleton<UIManager>.Instance.StickTran(transform.GetChild(0));
         btn_Setting.onClick.AddListener(SettingFunc);
         btn_Setting2.onClick.AddListener(SettingFunc);
+        btn_Pvp.onClick.AddListener(PvpFunc);
         btn_Equip.onClick.AddListener(EquipFunc);
         btn_Chart.onClick.AddListener(ChartFunc);
         btn_Shop.onClick.AddListener(ShopFunc);

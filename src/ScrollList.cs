@@ -1,0 +1,77 @@
+using UnityEngine;
+
+namespace Assets.UI
+{
+    /// <summary>
+    /// 滚动列表：在Viewport/Content下一次建出ChildCount个Child，并能滚到某一行
+    /// </summary>
+    public class ScrollList : MonoBehaviour
+    {
+        public enum Arrangement
+        {
+            Horizontal,
+            Vertical
+        }
+
+        public GameObject Child;
+        public Vector2 ViewPort;
+        public int MaxPerLine = 1;
+        public float setBig;
+        private Arrangement arrangement;
+        private float spaceX;
+        private float spaceY;
+        private Transform content;
+
+        public void SetArrangement(Arrangement value)
+        {
+            arrangement = value;
+        }
+
+        /// <summary>
+        /// 横向间距
+        /// </summary>
+        public void SetHorizontal(float space)
+        {
+            spaceX = space;
+        }
+
+        /// <summary>
+        /// 纵向间距
+        /// </summary>
+        public void SetVerticle(float space)
+        {
+            spaceY = space;
+        }
+
+        /// <summary>
+        /// 赋值时建出这么多个Child，按排列方向每行MaxPerLine个
+        /// </summary>
+        public int ChildCount
+        {
+            set
+            {
+                content = transform.Find("Viewport/Content");
+                Vector2 size = Child.GetComponent<RectTransform>().sizeDelta;
+                for (int i = 0; i < value; i++)
+                {
+                    int line = i / MaxPerLine;
+                    int column = i % MaxPerLine;
+                    if (arrangement == Arrangement.Horizontal)
+                    {
+                        (line, column) = (column, line);
+                    }
+                    Transform item = Instantiate(Child, content).transform;
+                    item.localPosition = new Vector3(column * (size.x + spaceX), -line * (size.y + spaceY), 0);
+                }
+            }
+        }
+
+        /// <summary>
+        /// 滚到第index行：内容移到pos（target是行内的第几个）
+        /// </summary>
+        public void SetDetalPos(int index, Vector2 pos, int target)
+        {
+            content.localPosition = pos;
+        }
+    }
+}

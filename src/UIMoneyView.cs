@@ -1,0 +1,6 @@
+/// <summary>
+/// 商店界面
+/// </summary>
+public class UIMoneyView : UIBase
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// 装备界面
+/// </summary>
+public class UIShoppingView : UIBase
+{
+}
