@@ -99,7 +99,9 @@ public static class Scenes
         UISelectView view = Child<UISelectView>("UISelectView", canvas);
         Size(view, Screen.width, Screen.height);
         view.gameObject.AddComponent<UISelectViewController>();
-        Child("Views", view.transform);
+        Transform views = Child("Views", view.transform).transform;
+        Prefabs.View("ShoppingView", typeof(UIShoppingView), views);
+        Prefabs.View("MoneyView", typeof(UIMoneyView), views);
         Transform top = Child("Top", view.transform).transform;
         Filler.Fill(view, top, "PlayerName", "Gold", "PlayerTalent", "PlayerDiamond", "AvatarBg", "NowAvatar", "btn_GoldAd", "btn_DiamondAdd", "btn_Setting");
         Child<Image>("Avatar", view.AvatarBg.transform);
@@ -284,6 +286,7 @@ public static class Scenes
         view.CommonObj = Child("CommonObj", t);
         Filler.Fill(view, view.CommonObj.transform, "CommonPanel");
         Filler.Fill(view, view.CommonPanel, "slider_Score", "slider_ScoreBg", "image_Gold", "image_Sliver", "image_Copper", "image_Light", "text_LowPoint");
+        Size(view.slider_Score, 610, 40);
         Transform arrows = Child("Arrows", view.CommonPanel).transform;
         view.ArrowList = new List<GameObject>();
         for (int i = 0; i < 5; i++)

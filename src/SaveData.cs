@@ -42,10 +42,10 @@ public class SaveData
     }
 
     /// <summary>头像：Resources/UiIcon下的图名</summary>
-    public string PlayerIcon
+    public int PlayerIcon
     {
-        get { return PlayerPrefs.GetString("PlayerIcon", "1"); }
-        set { PlayerPrefs.SetString("PlayerIcon", value); }
+        get { return PlayerPrefs.GetInt("PlayerIcon", 1); }
+        set { PlayerPrefs.SetInt("PlayerIcon", value); }
     }
 
     /// <summary>装备的弓（Bow.WeaponID）</summary>
