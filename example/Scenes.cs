@@ -312,7 +312,7 @@ public static class Scenes
         }
         for (int i = 0; i < 6; i++)
         {
-            Filler.Make(typeof(Button), "Emoji" + i, view.EmojiKuang.transform);
+            ((Button)Filler.Make(typeof(Button), "Emoji" + i, view.EmojiKuang.transform)).GetComponent<Image>().sprite = Resources.Load<Sprite>("Emoji" + i);
         }
         Child<Image>("Emoji", view.EmojiShowBg.transform);
         Child<Image>("Emoji", view.OppoEmojiShowBg.transform);

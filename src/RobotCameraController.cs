@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -28,7 +29,7 @@ public class RobotCameraController : MonoBehaviour
         ArrowController.Instance.CharactorCamera.enabled = isRob;
         if (!isRob)
         {
-            ArrowController.Instance.SetRobotArrow();
+            StartCoroutine(RobotShot());
             return;
         }
         ArrowCount++;
@@ -46,5 +47,14 @@ public class RobotCameraController : MonoBehaviour
             return;
         }
         ArrowController.Instance.RaceCanShot = true;
+    }
+
+    /// <summary>
+    /// 镜头转到机器人后它才射（回合提示先显示机器人的回合）
+    /// </summary>
+    IEnumerator RobotShot()
+    {
+        yield return new WaitForSeconds(2f);
+        ArrowController.Instance.SetRobotArrow();
     }
 }

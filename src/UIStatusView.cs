@@ -560,7 +560,7 @@ public class UIStatusView : UIBase
             StartCoroutine("PvpTimeResetShow");
             DOTween.To(() => PvPTime, x => PvPTime = x, 0, PvPTime).SetEase(Ease.Linear).OnComplete(() =>
             {
-                PvpGameOver();
+                StartCoroutine(waittoGoOnPvpGameOver());
                 StopCoroutine("PvpTimeResetShow");
             });
         }
