@@ -59,7 +59,6 @@ public static class Scenes
     /// </summary>
     public static void Build(string name)
     {
-        Roots.Clear();
         if (name == "Select")
         {
             Select();

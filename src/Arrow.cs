@@ -13,7 +13,7 @@ public class Arrow : MonoBehaviour
     /// <summary>
     /// 飞行速度（单位/秒），飞行时间限制在0.2到1秒（落地要早于镜头切换的计分）
     /// </summary>
-    public float Speed = 60f;
+    private const float Speed = 60f;
 
     /// <summary>
     /// 飞向目标点，落下后按靶心距离计分：靶心10分，靶边1分，不在靶上0分

@@ -9,24 +9,22 @@ public class AudioManager : MonoSingleton<AudioManager>
     private AudioSource effect;
     private AudioSource loop;
 
+    void Awake()
+    {
+        bgm = gameObject.AddComponent<AudioSource>();
+        effect = gameObject.AddComponent<AudioSource>();
+        loop = gameObject.AddComponent<AudioSource>();
+        Update();
+    }
+
     void Update()
     {
-        if (bgm)
-        {
-            bgm.mute = SaveData.Instance.MuteBgm;
-            effect.mute = loop.mute = SaveData.Instance.MuteEffect;
-        }
+        bgm.mute = SaveData.Instance.MuteBgm;
+        effect.mute = loop.mute = SaveData.Instance.MuteEffect;
     }
 
     AudioClip Clip(AudioType type)
     {
-        if (!bgm)
-        {
-            bgm = gameObject.AddComponent<AudioSource>();
-            effect = gameObject.AddComponent<AudioSource>();
-            loop = gameObject.AddComponent<AudioSource>();
-            Update();
-        }
         return Resources.Load<AudioClip>("Audio/" + type);
     }
 
@@ -35,19 +33,17 @@ public class AudioManager : MonoSingleton<AudioManager>
     /// </summary>
     public void ChangeBgm(AudioType type, bool isLoop)
     {
-        AudioClip clip = Clip(type);
-        bgm.clip = clip;
+        bgm.clip = Clip(type);
         bgm.loop = isLoop;
         bgm.Play();
     }
 
     /// <summary>
-    /// 播放音效（可指定AudioSource）
+    /// 播放音效
     /// </summary>
     public void PlaySound(AudioType type, AudioSource source = null)
     {
-        AudioClip clip = Clip(type);
-        (source ? source : effect).PlayOneShot(clip);
+        effect.PlayOneShot(Clip(type));
     }
 
     /// <summary>
@@ -60,8 +56,7 @@ public class AudioManager : MonoSingleton<AudioManager>
             PlaySound(type);
             return;
         }
-        AudioClip clip = Clip(type);
-        loop.clip = clip;
+        loop.clip = Clip(type);
         loop.loop = true;
         loop.volume = volume;
         loop.Play();

@@ -17,14 +17,14 @@ public class CamearData : MonoBehaviour
     private Camera cam;
 
     /// <summary>
-    /// DelayToOpen：delay秒后打开；打开time秒（实时）后关闭并恢复时间
+    /// delay秒后打开；打开time秒（实时）后关闭并恢复时间
     /// </summary>
     public void SetOpenTime(float delay, float time, GamEnum.CamearOpneType type)
     {
         cam = GetComponent<Camera>();
         cam.enabled = false;
         gameObject.SetActive(true);
-        StartCoroutine(Open(type == GamEnum.CamearOpneType.DelayToOpen ? delay : 0, time));
+        StartCoroutine(Open(delay, time));
     }
 
     private IEnumerator Open(float delay, float time)

@@ -14,15 +14,11 @@ public class DataModel
     /// </summary>
     public static List<T> Load<T>() where T : DataModel, new()
     {
-        string[] lines = Resources.Load<TextAsset>("Data/" + typeof(T).Name).text.Replace("\r", string.Empty).Split('\n');
+        string[] lines = Resources.Load<TextAsset>("Data/" + typeof(T).Name).text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
         string[] names = lines[0].Split('\t');
         List<T> rows = new List<T>();
         for (int i = 1; i < lines.Length; i++)
         {
-            if (lines[i].Trim().Length == 0)
-            {
-                continue;
-            }
             string[] cells = lines[i].Split('\t');
             T row = new T();
             for (int j = 0; j < names.Length; j++)

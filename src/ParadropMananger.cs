@@ -6,16 +6,14 @@ using DG.Tweening;
 /// </summary>
 public class ParadropMananger : MonoBehaviour
 {
-    /// <summary>
-    /// 下落距离与时间
-    /// </summary>
-    public float Distance = 10f;
-    public float Duration = 8f;
     private Tween tween;
 
+    /// <summary>
+    /// 激活时开始下落：8秒落下10
+    /// </summary>
     void OnEnable()
     {
-        tween = transform.DOLocalMoveY(transform.localPosition.y - Distance, Duration).SetEase(Ease.Linear);
+        tween = transform.DOLocalMoveY(transform.localPosition.y - 10f, 8f).SetEase(Ease.Linear);
         TweenMananger.AddTween(tween);
     }
 

@@ -42,7 +42,6 @@ public class RobotCameraController : MonoBehaviour
         }
         else if (view.ArrowCount <= 0)
         {
-            GL.Clear(false, true, Color.black);
             MonoSingleton<GameManager>.Instance.LoadScene("Balance");
             return;
         }

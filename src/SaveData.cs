@@ -13,7 +13,6 @@ public class SaveData
     public static int SaveVictoryData
     {
         get { return PlayerPrefs.GetInt("SaveVictoryData", 0); }
-        set { PlayerPrefs.SetInt("SaveVictoryData", value); }
     }
 
     public int PlayerGold
@@ -38,35 +37,30 @@ public class SaveData
     public string PlayerName
     {
         get { return PlayerPrefs.GetString("PlayerName", "Player"); }
-        set { PlayerPrefs.SetString("PlayerName", value); }
     }
 
     /// <summary>头像：Resources/UiIcon下的图名</summary>
     public int PlayerIcon
     {
         get { return PlayerPrefs.GetInt("PlayerIcon", 1); }
-        set { PlayerPrefs.SetInt("PlayerIcon", value); }
     }
 
     /// <summary>装备的弓（Bow.WeaponID）</summary>
     public int BowId
     {
         get { return PlayerPrefs.GetInt("BowId", 1); }
-        set { PlayerPrefs.SetInt("BowId", value); }
     }
 
     /// <summary>装备的箭（ArrowData.ArrowID）</summary>
     public int ArrrowId
     {
         get { return PlayerPrefs.GetInt("ArrrowId", 1); }
-        set { PlayerPrefs.SetInt("ArrrowId", value); }
     }
 
     /// <summary>已解锁的最高关</summary>
     public int NowLevel
     {
         get { return PlayerPrefs.GetInt("NowLevel", 1); }
-        set { PlayerPrefs.SetInt("NowLevel", value); }
     }
 
     /// <summary>各关得的杯：1金 2银 3铜（存成逗号分隔）</summary>
@@ -79,7 +73,6 @@ public class SaveData
     public int PvpMaxScore
     {
         get { return PlayerPrefs.GetInt("PvpMaxScore", 0); }
-        set { PlayerPrefs.SetInt("PvpMaxScore", value); }
     }
 
     public bool MuteBgm

@@ -9,7 +9,6 @@ namespace Assets.UI
     {
         public enum Arrangement
         {
-            Horizontal,
             Vertical
         }
 
@@ -17,14 +16,15 @@ namespace Assets.UI
         public Vector2 ViewPort;
         public int MaxPerLine = 1;
         public float setBig;
-        private Arrangement arrangement;
         private float spaceX;
         private float spaceY;
         private Transform content;
 
+        /// <summary>
+        /// 只有纵向排列
+        /// </summary>
         public void SetArrangement(Arrangement value)
         {
-            arrangement = value;
         }
 
         /// <summary>
@@ -44,7 +44,7 @@ namespace Assets.UI
         }
 
         /// <summary>
-        /// 赋值时建出这么多个Child，按排列方向每行MaxPerLine个
+        /// 赋值时建出这么多个Child，每行MaxPerLine个
         /// </summary>
         public int ChildCount
         {
@@ -56,10 +56,6 @@ namespace Assets.UI
                 {
                     int line = i / MaxPerLine;
                     int column = i % MaxPerLine;
-                    if (arrangement == Arrangement.Horizontal)
-                    {
-                        (line, column) = (column, line);
-                    }
                     Transform item = Instantiate(Child, content).transform;
                     item.localPosition = new Vector3(column * (size.x + spaceX), -line * (size.y + spaceY), 0);
                 }

@@ -3,7 +3,6 @@
 /// </summary>
 public class StageReward : DataModel
 {
-    public int ID { get; set; }
     public int Gold { get; set; }
     public int Sliver { get; set; }
     public int Copper { get; set; }

@@ -8,10 +8,6 @@ namespace DG.Tweening
     /// <summary>Tweens of transforms and UI elements; each stops once its target is destroyed.</summary>
     public static class ShortcutExtensions
     {
-        /// <summary>Moves the world position to endValue.</summary>
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
-            => Of(target, DOTween.To(() => target.position, v => target.position = v, endValue, duration));
-
         /// <summary>Moves the local position to endValue.</summary>
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
             => Of(target, DOTween.To(() => target.localPosition, v => target.localPosition = v, endValue, duration));
@@ -47,7 +43,7 @@ namespace DG.Tweening
             => Rotate(target, () => endValue, duration, false);
 
         /// <summary>Rotates to the local Euler angles endValue, the shortest way.</summary>
-        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration)
             => Rotate(target, () => endValue, duration, true);
 
         /// <summary>Turns to look at the point towards.</summary>

@@ -15,8 +15,8 @@ namespace DG.Tweening
     /// <summary>Easing curves (the ones the game names).</summary>
     public enum Ease { Linear, InQuad, OutQuad, InOutQuad, OutCubic, OutQuart, InOutSine, OutBounce }
 
-    /// <summary>How a looping tween repeats.</summary>
-    public enum LoopType { Restart, Yoyo }
+    /// <summary>How a looping tween repeats: Yoyo goes back and forth.</summary>
+    public enum LoopType { Yoyo }
 
     /// <summary>How DORotate turns: Fast takes the shortest way.</summary>
     public enum RotateMode { Fast }
@@ -27,24 +27,14 @@ namespace DG.Tweening
         internal Ease ease = Ease.OutQuad;
         internal float duration, delay, elapsed;
         internal int loops = 1;
-        internal LoopType loopType;
-        internal bool independent, autoKill = true, playing = true, active = true, started;
+        internal bool yoyo, independent, playing = true, active = true, started;
         internal TweenCallback onUpdate, onComplete;
         internal UnityEngine.Object target;
         internal Action begin;
         internal Action<float> apply;
 
-        /// <summary>Stops the tween for good; with complete it first jumps to the end and calls OnComplete.</summary>
-        public void Kill(bool complete = false)
-        {
-            if (complete && active && loops >= 0)
-            {
-                playing = true;
-                elapsed = delay + duration * loops;
-                Step(0);
-            }
-            active = false;
-        }
+        /// <summary>Stops the tween for good.</summary>
+        public void Kill() => active = false;
 
         /// <summary>Pauses the tween.</summary>
         public void Pause() => playing = false;
@@ -69,10 +59,10 @@ namespace DG.Tweening
             {
                 return;
             }
-            bool done = loops >= 0 && time >= duration * loops;
+            bool done = time >= duration * loops;
             int loop = done ? loops - 1 : duration > 0 ? (int)(time / duration) : 0;
             float f = done || duration <= 0 ? 1 : time / duration - loop;
-            if (loopType == LoopType.Yoyo && loop % 2 == 1)
+            if (yoyo && loop % 2 == 1)
             {
                 f = 1 - f;
             }
@@ -93,8 +83,7 @@ namespace DG.Tweening
             onUpdate?.Invoke();
             if (done)
             {
-                active = !autoKill;
-                playing = false;
+                active = false;
                 onComplete?.Invoke();
             }
         }
@@ -141,11 +130,11 @@ namespace DG.Tweening
             return t;
         }
 
-        /// <summary>Plays the tween this many times (-1: endlessly).</summary>
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
+        /// <summary>Plays the tween this many times.</summary>
+        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
         {
             t.loops = loops;
-            t.loopType = loopType;
+            t.yoyo = loopType == LoopType.Yoyo;
             return t;
         }
 
@@ -156,12 +145,8 @@ namespace DG.Tweening
             return t;
         }
 
-        /// <summary>Whether the tween is killed when it completes (default true).</summary>
-        public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion = true) where T : Tween
-        {
-            t.autoKill = autoKillOnCompletion;
-            return t;
-        }
+        /// <summary>The tween is killed when it completes (the game never asks otherwise).</summary>
+        public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion = true) where T : Tween => t;
 
         /// <summary>Called after every step.</summary>
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween

@@ -10,26 +10,25 @@ namespace UnityEngine
 
         public void SetTrigger(string name) => parameters[name] = true;
         public void SetBool(string name, bool value) => parameters[name] = value;
-        public void SetInteger(string name, int value) => parameters[name] = value;
-        public void SetFloat(string name, float value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0;
     }
 
-    /// <summary>Plays clips silently: keeps what plays and whether it is muted.</summary>
+    /// <summary>Plays clips silently: keeps the clip and settings it is given.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public bool loop, mute;
         public float volume = 1;
 
-        public bool isPlaying { get; private set; }
+        public void Play()
+        {
+        }
 
-        public void Play() => isPlaying = clip != null;
-        public void Stop() => isPlaying = false;
+        public void Stop()
+        {
+        }
 
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1)
+        public void PlayOneShot(AudioClip clip)
         {
         }
     }

@@ -77,17 +77,15 @@ namespace UnityEngine
             Engine.held = held;
         }
 
-        /// <summary>Clicks a UI object: pointer down, up and click handlers; the object becomes the selected one.</summary>
+        /// <summary>Clicks a UI object: its click handlers run; the object becomes the selected one.</summary>
         public static void Click(GameObject go)
         {
             if (go == null || !go.activeInHierarchy)
             {
                 return;
             }
-            PointerEventData data = new PointerEventData(EventSystem.current) { position = mouse, pressPosition = mouse };
-            EventSystem.current?.SetSelectedGameObject(go, data);
-            data.pointerPress = Send<IPointerDownHandler>(go, h => h.OnPointerDown(data)) ?? go;
-            Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
+            PointerEventData data = new PointerEventData { position = mouse };
+            EventSystem.current?.SetSelectedGameObject(go);
             Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
         }
 
@@ -99,7 +97,7 @@ namespace UnityEngine
             {
                 return;
             }
-            PointerEventData data = new PointerEventData(EventSystem.current) { position = mouse, pressPosition = mouse, delta = new Vector2(dx, 0), pointerDrag = target };
+            PointerEventData data = new PointerEventData { position = mouse, delta = new Vector2(dx, 0) };
             Send<IBeginDragHandler>(target, h => h.OnBeginDrag(data), false);
             data.position = (Vector2)mouse + data.delta;
             Send<IDragHandler>(target, h => h.OnDrag(data), false);
@@ -150,10 +148,10 @@ namespace UnityEngine
         {
             go.isAsset = true;
             go.activeSelf = true;
-            foreach (Transform t in go.GetComponentsInChildren<Transform>(true))
+            foreach (GameObject g in go.Tree())
             {
-                objects.Remove(t.gameObject);
-                components.RemoveAll(c => c.gameObject == t.gameObject);
+                objects.Remove(g);
+                components.RemoveAll(c => c.gameObject == g);
             }
         }
 
@@ -242,18 +240,16 @@ namespace UnityEngine
             }
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
         {
             if (!owner.gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
-                return null;
+                return;
             }
-            Coroutine c = new Coroutine { owner = owner, method = method, root = routine };
-            c.stack.Push(routine);
+            Coroutine c = new Coroutine { owner = owner, method = method, routine = routine };
             coroutines.Add(c);
             Step(c);
-            return c;
         }
 
         internal static void StopCoroutines(Predicate<Coroutine> match) => coroutines.FindAll(match).ForEach(c => c.done = true);
@@ -270,10 +266,8 @@ namespace UnityEngine
             {
                 case WaitForSeconds _:
                     return Time.time_ >= c.until;
-                case Coroutine inner:
-                    return inner.done;
-                case CustomYieldInstruction y:
-                    if (!Guard(() => ready = !y.keepWaiting))
+                case WaitUntil y:
+                    if (!Guard(() => ready = y.predicate()))
                     {
                         c.done = true;
                     }
@@ -283,36 +277,19 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Runs the coroutine up to its next yield; a yielded IEnumerator runs nested.</summary>
+        /// <summary>Runs the coroutine up to its next yield.</summary>
         static void Step(Coroutine c)
         {
-            while (!c.done)
+            bool moved = false;
+            if (!Guard(() => moved = c.routine.MoveNext()) || !moved)
             {
-                IEnumerator top = c.stack.Peek();
-                bool moved = false;
-                if (!Guard(() => moved = top.MoveNext()))
-                {
-                    c.done = true;
-                }
-                if (c.done)
-                {
-                    return;
-                }
-                if (!moved)
-                {
-                    c.stack.Pop();
-                    c.done = c.stack.Count == 0;
-                    continue;
-                }
-                if (top.Current is IEnumerator nested)
-                {
-                    c.stack.Push(nested);
-                    continue;
-                }
-                c.wait = top.Current;
+                c.done = true;
+            }
+            if (!c.done)
+            {
+                c.wait = c.routine.Current;
                 c.until = Time.time_ + (c.wait as WaitForSeconds)?.seconds ?? 0;
                 c.frame = Time.frameCount;
-                return;
             }
         }
 
@@ -332,7 +309,7 @@ namespace UnityEngine
                 return;
             }
             GameObject go = obj as GameObject;
-            Component[] parts = go != null ? go.GetComponentsInChildren<Component>(true) : obj is Component one ? new[] { one } : new Component[0];
+            Component[] parts = go != null ? go.Tree().SelectMany(g => g.components).ToArray() : obj is Component one ? new[] { one } : new Component[0];
             foreach (Component c in parts)
             {
                 if (c is MonoBehaviour b && b.notified)
@@ -374,7 +351,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static int frameCount { get; internal set; }
-        public static float time => (float)time_;
     }
 
     /// <summary>The mouse, as the host sets it.</summary>
@@ -396,7 +372,6 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork
     }
 
@@ -421,7 +396,7 @@ namespace UnityEngine
     /// <summary>No renderer here.</summary>
     public static class GL
     {
-        public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor, float depth = 1)
+        public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor)
         {
         }
     }
@@ -430,11 +405,10 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Log(message);
         public static void LogError(object message) => Log(message);
         public static void LogException(Exception e) => Log(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
 
-        public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0)
+        public static void DrawLine(Vector3 start, Vector3 end, Color color)
         {
         }
     }
@@ -445,25 +419,16 @@ namespace UnityEngine
         static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
 
         public static int GetInt(string key, int defaultValue = 0) => prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0) => prefs.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+        public static string GetString(string key, string defaultValue) => prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         public static void SetInt(string key, int value) => prefs[key] = value;
         public static void SetFloat(string key, float value) => prefs[key] = value;
         public static void SetString(string key, string value) => prefs[key] = value;
-        public static bool HasKey(string key) => prefs.ContainsKey(key);
-        public static void DeleteKey(string key) => prefs.Remove(key);
         public static void DeleteAll() => prefs.Clear();
-
-        public static void Save()
-        {
-        }
     }
 
     /// <summary>Loads what the host registered, text tables from the output's Resources folder, or a blank placeholder for missing art.</summary>
     public static class Resources
     {
-        public static Object Load(string path) => Load<Object>(path);
-
         public static T Load<T>(string path) where T : Object
         {
             string key = typeof(T).Name + ":" + path, file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
@@ -505,8 +470,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single,
-        Additive
+        Single
     }
 
     /// <summary>A scene, known by its name.</summary>

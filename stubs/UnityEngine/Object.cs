@@ -23,7 +23,6 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => o != null;
-        public override string ToString() => name + " (" + GetType().FullName + ")";
 
         /// <summary>Copies the object; a game object (or a component's) is copied with its children and components.</summary>
         public static T Instantiate<T>(T original, Transform parent) where T : Object
@@ -73,7 +72,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField)) || t.Assembly == typeof(Object).Assembly;
+                    bool serialized = f.IsPublic || t.Assembly == typeof(Object).Assembly;
                     if (serialized && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly && Serializable(f.FieldType))
                     {
                         f.SetValue(to, CopyValue(f.GetValue(from), map));
@@ -181,8 +180,6 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string t) => tag == t;
-
         internal Component Add(Type t, bool sync)
         {
             Component c;
@@ -234,11 +231,8 @@ namespace UnityEngine
         public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
-        /// <summary>The components T of this object and those below it (only active ones unless includeInactive).</summary>
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-            => Tree().Where(go => includeInactive || go.activeInHierarchy).SelectMany(go => go.components.OfType<T>()).ToArray();
-
-        IEnumerable<GameObject> Tree() => transform.children.SelectMany(c => c.gameObject.Tree()).Prepend(this);
+        /// <summary>This object and all those below it.</summary>
+        internal IEnumerable<GameObject> Tree() => transform.children.SelectMany(c => c.gameObject.Tree()).Prepend(this);
     }
 
     /// <summary>A part of a game object.</summary>
@@ -252,16 +246,10 @@ namespace UnityEngine
         public override string name
         {
             get => gameObject.name;
-            set => gameObject.name = value;
         }
 
-        public string tag
-        {
-            get => gameObject.tag;
-            set => gameObject.tag = value;
-        }
+        public string tag => gameObject.tag;
 
-        public bool CompareTag(string t) => gameObject.tag == t;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
     }
 
@@ -313,38 +301,30 @@ namespace UnityEngine
         }
 
         /// <summary>Starts a coroutine; it runs at once up to its first yield.</summary>
-        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
+        public void StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
 
         /// <summary>Starts the coroutine method of that name (StopCoroutine(name) stops it).</summary>
-        public Coroutine StartCoroutine(string methodName)
+        public void StartCoroutine(string methodName)
         {
             MethodInfo m = Engine.Method(GetType(), methodName);
             if (m == null)
             {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
+                return;
             }
-            return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
+            Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
         }
 
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(c => c.owner == this && c.method == methodName);
-        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(c => c.owner == this && c.root == routine);
-        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(c => c == routine);
         public void StopAllCoroutines() => Engine.StopCoroutines(c => c.owner == this);
     }
 
-    /// <summary>Base of what a coroutine can yield.</summary>
-    public class YieldInstruction
-    {
-    }
-
-    /// <summary>A running coroutine; yielding it waits for its end.</summary>
-    public sealed class Coroutine : YieldInstruction
+    /// <summary>A running coroutine.</summary>
+    internal sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal string method;
-        internal IEnumerator root;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal IEnumerator routine;
         internal object wait;
         internal double until;
         internal int frame;
@@ -352,7 +332,7 @@ namespace UnityEngine
     }
 
     /// <summary>Waits the given seconds of scaled time.</summary>
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
@@ -362,32 +342,19 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A yield that waits while keepWaiting is true.</summary>
-    public abstract class CustomYieldInstruction
-    {
-        public abstract bool keepWaiting { get; }
-    }
-
     /// <summary>Waits until the predicate is true.</summary>
-    public sealed class WaitUntil : CustomYieldInstruction
+    public sealed class WaitUntil
     {
-        readonly Func<bool> predicate;
+        internal readonly Func<bool> predicate;
 
         public WaitUntil(Func<bool> predicate)
         {
             this.predicate = predicate;
         }
-
-        public override bool keepWaiting => !predicate();
     }
 
     /// <summary>Hides a field in the editor; it is still serialized.</summary>
     public sealed class HideInInspector : Attribute
-    {
-    }
-
-    /// <summary>Serializes a private field (Instantiate copies it).</summary>
-    public sealed class SerializeField : Attribute
     {
     }
 }

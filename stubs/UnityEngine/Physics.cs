@@ -53,32 +53,19 @@ namespace UnityEngine
         static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Arrow" };
 
         public static int NameToLayer(string layerName) => Array.IndexOf(names, layerName);
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string n in layerNames)
-            {
-                int layer = NameToLayer(n);
-                mask |= layer >= 0 ? 1 << layer : 0;
-            }
-            return mask;
-        }
     }
 
     /// <summary>Ray casts against the boxes of the active, enabled box colliders.</summary>
     public static class Physics
     {
-        public const int DefaultRaycastLayers = ~(1 << 2);
-
         /// <summary>The nearest box the ray enters within maxDistance (a box around the origin is not hit).</summary>
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
         {
             hitInfo = default;
             bool found = false;
             foreach (Component c in Engine.components)
             {
-                if (!(c is BoxCollider box) || !box.enabled || !box.gameObject.activeInHierarchy || (layerMask & 1 << box.gameObject.layer) == 0)
+                if (!(c is BoxCollider box) || !box.enabled || !box.gameObject.activeInHierarchy)
                 {
                     continue;
                 }

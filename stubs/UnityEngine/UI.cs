@@ -15,7 +15,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveAllListeners() => listeners.Clear();
 
         public void Invoke()
         {
@@ -33,7 +32,6 @@ namespace UnityEngine
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1;
-        public bool interactable = true, blocksRaycasts = true;
     }
 
     /// <summary>Screen points in UI space.</summary>
@@ -73,40 +71,31 @@ namespace UnityEngine.UI
         public string text = "";
     }
 
-    /// <summary>Base of UI controls.</summary>
-    public class Selectable : UIBehaviour
+    /// <summary>Calls onClick when clicked while active and interactable.</summary>
+    public class Button : UIBehaviour, IPointerClickHandler
     {
         public bool interactable = true;
-    }
 
-    /// <summary>Calls onClick when clicked while active and interactable.</summary>
-    public class Button : Selectable, IPointerClickHandler
-    {
-        public class ButtonClickedEvent : UnityEvent
+        public UnityEvent onClick { get; } = new UnityEvent();
+
+        public void OnPointerClick(PointerEventData eventData)
         {
-        }
-
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (IsActive() && interactable)
+            if (isActiveAndEnabled && interactable)
             {
                 onClick.Invoke();
             }
         }
     }
 
-    /// <summary>A value between minValue and maxValue.</summary>
-    public class Slider : Selectable
+    /// <summary>A value between 0 and 1.</summary>
+    public class Slider : UIBehaviour
     {
-        public float minValue, maxValue = 1;
         float current;
 
         public float value
         {
             get => current;
-            set => current = Mathf.Clamp(value, minValue, maxValue);
+            set => current = Mathf.Clamp01(value);
         }
     }
 
@@ -120,8 +109,7 @@ namespace UnityEngine.UI
         public Vector2 cellSize = new Vector2(100, 100);
     }
 
-    public class InputField : Selectable
+    public class InputField : UIBehaviour
     {
-        public string text = "";
     }
 }
