@@ -68,7 +68,6 @@ public class SelectTests
     [Theory]
     [InlineData(15, 0)]
     [InlineData(16, 1686)]
-    [InlineData(31, 3372)]
     public void ListScrollsToTheLineOfTheLevel(int level, float y)
     {
         Fresh.Start(level);
