@@ -94,7 +94,8 @@ public static class Host
         Transform t = Scenes.Roots.Where(r => r && r.name == parts[0]).Select(r => r.transform).FirstOrDefault();
         for (int i = 1; i < parts.Length && t; i++)
         {
-            t = parts[i].StartsWith("[") ? t.GetChild(int.Parse(parts[i].Trim('[', ']'))) : t.Find(parts[i]);
+            int n = parts[i].StartsWith("[") ? int.Parse(parts[i].Trim('[', ']')) : -1;
+            t = n < 0 ? t.Find(parts[i]) : n < t.childCount ? t.GetChild(n) : null;
         }
         return t ? t.gameObject : null;
     }

@@ -66,7 +66,7 @@ public class ArrowController : MonoBehaviour
     private float addTime;
     //移动速度
     private float moveSpeed = 18f;
-    private float Width = Screen.width;
+    private float Width;
     private float WidthBi = 0.3148148f;
 
 
@@ -126,6 +126,7 @@ public class ArrowController : MonoBehaviour
     void Awake()
     {
         instance = this;
+        Width = Screen.width;
     }
 
     public static ArrowController Instance { get { return instance; } }
@@ -766,7 +767,7 @@ public class ArrowController : MonoBehaviour
        
         if (time <= 0.65)
         {
-            time += Time.fixedDeltaTime;
+            time += Time.deltaTime;
         }
 
         if (time >= 0.44f)
@@ -988,7 +989,7 @@ public class ArrowController : MonoBehaviour
                 NewRobotArrow.GetComponent<Arrow>().GetArrow = GamEnum.ArrowType.Npc;
                 NewRobotArrow.GetComponent<Arrow>().Fire22(hit.point);
                 MonoSingleton<AudioManager>.Instance.PlaySound(AudioType.Shot2);
-                MonoSingleton<GameManager>.Instance.ArrowList.Add(NewArrow);
+                MonoSingleton<GameManager>.Instance.ArrowList.Add(NewRobotArrow);
                 NewRobotArrow.transform.SetParent(ArrowPool.transform);
             }
             else

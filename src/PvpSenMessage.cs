@@ -142,7 +142,7 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
             }
             PvpCloseHint.gameObject.SetActive(true);
             ClosePanelText.gameObject.SetActive(true);
-            ClosePanelText.transform.localEulerAngles=new Vector3(0.5f,0.5f,0.5f);
+            ClosePanelText.transform.localScale=new Vector3(0.5f,0.5f,0.5f);
             var dis = PvpCloseHint.transform.localEulerAngles;
              dis.z = 50;
             PvpClosText = ClosePanelText.transform.DOScale(new Vector3(1.3f, 1.3f, 1.3f), 1f).SetEase(Ease.InOutQuad).SetLoops(6, LoopType.Yoyo);
@@ -227,6 +227,8 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
             TaskMananger.PvpType1 = GamEnum.PvpType.One;
             VSPanel.SetActive(false);
             vstween?.Kill();
+            MonoSingleton<AudioManager>.Instance.StopMusicPlay();
+            StopCoroutine("GorldReset");
         };
         EventTriggerListener.Get(PvpClose.gameObject).onDrag= (a) =>
         {
@@ -465,7 +467,7 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
         
         
        int rectchild = rect.childCount;
-       float itemheight = rect.GetChild(0).transform.GetComponent<RectTransform>().sizeDelta.x;
+       float itemheight = rect.GetChild(0).transform.GetComponent<RectTransform>().sizeDelta.y;
         
         
        int index = Random.Range(rectchild-2, rectchild);
@@ -690,7 +692,7 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
         
         
         
-        Move(eventData.delta.x);
+        Move(eventData.position.x - DragStartPos.x);
     }
 
     public void OnDrag(PointerEventData eventData)

@@ -671,5 +671,6 @@ public class UISelectView : UIBase
         MessageCentre.DesEvcent(GameDefines.PvpResetPaenlLoad);
         MessageCentre.DesEvcent("MAINBUTTON");
         MonoSingleton<UIManager>.Instance.MianPanelRemove();
+        DOShakeTween?.Kill();
     }
 }

@@ -374,7 +374,7 @@ public class UIStatusView : UIBase
             MonoSingleton<GameManager>.Instance.LogEnterFirstLevel();
             //进入第一关行为记录服务器
             MonoSingleton<LogServerManager>.Instance.LogEnterFirstLevel();
-            SaveData.Instance.ClickEnterFirstLevel = true;
+            SaveData.Instance.ClickEnterFirstLevel = false;
         }
     }
     #region 按钮添加事件
@@ -604,7 +604,7 @@ public class UIStatusView : UIBase
         }
         slidertween = DOTween.To(() => Slider.value, (x) => { Slider.value = x; }, Getnum, 0.5f).SetEase(Ease.Linear).OnComplete(() =>
         {
-            DoubleResetTime = DoubleHitCopunt == 0 ? 0.1f : GameDefines.doubleHitTime * ((8 - PvpMananger.Get().PvpStage.Num) / 8) < 15 ? 15 : GameDefines.doubleHitTime * ((8 - PvpMananger.Get().PvpStage.Num) / 8);
+            DoubleResetTime = DoubleHitCopunt == 0 ? 0.1f : GameDefines.doubleHitTime * ((8 - PvpMananger.Get().PvpStage.Num) / 8f) < 15 ? 15 : GameDefines.doubleHitTime * ((8 - PvpMananger.Get().PvpStage.Num) / 8f);
             TimeTween = DOTween.To(() => Slider.value, (x) => { Slider.value = x; }, 0, DoubleResetTime).OnComplete(() =>
             {
                 StopDoubleHit();            //当前滑动条的动画效果停止，所有的倍数清零这些操作就在停止里实现了！！

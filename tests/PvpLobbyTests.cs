@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -105,6 +106,19 @@ public class PvpLobbyTests
         NoErrors();
     }
 
+    [Fact]
+    public void ClosingTheVsPageStopsTheGoldCount()
+    {
+        Open(48, 1000, 7);
+        Click(Cards + "1/OpenGame");
+        Host.Wait(1.2f);
+        Click("VSPanel/VSShowClose");
+        Click(Cards + "1/OpenGame");
+        Assert.Equal("", Host.Find(Panel + "VSPanel/MaxAwared").GetComponent<Text>().text);
+        Host.Wait(3);
+        Assert.Equal(700, SaveData.Instance.PlayerGold);
+    }
+
     [Theory]
     [InlineData(2, 5000, "30 SCORES UNLOCK ")]
     [InlineData(3, 1000, "MONEY ARE NOT ENOUGH")]
@@ -182,6 +196,11 @@ public class PvpLobbyTests
         Click("LevelselectPanel/G");
         Host.Wait(0.6f);
         Assert.False(Shown("LevelselectPanel/G"));
+        PvpSenMessage lobby = Host.Find(Panel.TrimEnd('/')).GetComponent<PvpSenMessage>();
+        lobby.OnBeginDrag(new PointerEventData { position = new Vector2(700, 900) });
+        lobby.OnEndDrag(new PointerEventData { position = new Vector2(400, 900) });
+        Host.Wait(0.6f);
+        Assert.True(Shown("LevelselectPanel/G"));
     }
 
     [Theory]

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -227,5 +228,6 @@ public class PvpMatchTests
         Assert.InRange(PvpMananger.Get().NpcShotScore - npc, min, max);
         Assert.Equal(player, PvpMananger.Get().PlyerPvpShotScore);
         Assert.Equal(5, View.ArrowCount);
+        Assert.Equal(GamEnum.ArrowType.Npc, MonoSingleton<GameManager>.Instance.ArrowList.Last().GetComponent<Arrow>().GetArrow);
     }
 }
