@@ -133,12 +133,12 @@ public class ArrowController : MonoBehaviour
 
     void Start()
     {
-        if ((GamEnum.GamePattern)MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First && UnityEngine.Random.Range(0, 5) >= 4 && MonoSingleton<GameManager>.Instance.GetCondition() != "室内" && MonoSingleton<GameManager>.Instance.GetCondition() != "室内外夕阳")
+        if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First && UnityEngine.Random.Range(0, 5) >= 4 && MonoSingleton<GameManager>.Instance.GetCondition() != "室内" && MonoSingleton<GameManager>.Instance.GetCondition() != "室内外夕阳")
         {
             ParadropManangerSatusMananger(true);
         }
         SetArrowEffects();
-        if (MonoSingleton<GameManager>.Instance.NowLevel <= 10 && ((GamEnum.GamePattern)MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First))
+        if (MonoSingleton<GameManager>.Instance.NowLevel <= 10 && (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First))
         {
             m_windPower = 0;
         }
@@ -206,7 +206,7 @@ public class ArrowController : MonoBehaviour
 
         if (Input.GetMouseButtonDown(0))
         {
-            if ((GamEnum.GamePattern)MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First && MonoSingleton<UIManager>.Instance.GetUI<UITutorialView>().NeedToPause)
+            if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First && MonoSingleton<UIManager>.Instance.GetUI<UITutorialView>().NeedToPause)
             {
                 return;
             }
@@ -245,7 +245,7 @@ public class ArrowController : MonoBehaviour
                 }
 
                 float _wind = 0;
-                if ((GamEnum.GamePattern)MonoSingleton<GameManager>.Instance.SetamePattern != GamEnum.GamePattern.First && MessageCentre.SenMessage("TimeSlider") != null && MessageCentre.SenMessage("TimeSlider").Invoke()
+                if (MonoSingleton<GameManager>.Instance.SetamePattern != GamEnum.GamePattern.First && MessageCentre.SenMessage("TimeSlider") != null && MessageCentre.SenMessage("TimeSlider").Invoke()
                     && num > 0 && direction != 0)
                 {
                     _wind = 2;
@@ -253,9 +253,8 @@ public class ArrowController : MonoBehaviour
                 else
                 {
                     m_windPower = _wind = 1;
-                    _wind = 1;
                 }
-                if (MonoSingleton<GameManager>.Instance.NowLevel <= 10 && ((GamEnum.GamePattern)MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First))
+                if (MonoSingleton<GameManager>.Instance.NowLevel <= 10 && (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First))
                 {
                     num = 0;
                 }
@@ -301,15 +300,7 @@ public class ArrowController : MonoBehaviour
                     }
                     if (waitTime >= 1.7f * MonoSingleton<GameManager>.Instance.CameraSpeed && isCancelButton == false)
                     {
-                        try
-                        {
-                            MonoSingleton<UIManager>.Instance.GetUI<UIStatusView>().SetCancelButton(true);
-                        }
-                        catch (Exception)
-                        {
-
-                            throw;
-                        }
+                        MonoSingleton<UIManager>.Instance.GetUI<UIStatusView>().SetCancelButton(true);
 
                         isCancelButton = true;
                     }
@@ -349,9 +340,8 @@ public class ArrowController : MonoBehaviour
                         else
                         {
                             windPower = m_windPower = 1;
-                            windPower = 1;
                         }
-                        if (MonoSingleton<GameManager>.Instance.NowLevel <= 10 && ((GamEnum.GamePattern)MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First))
+                        if (MonoSingleton<GameManager>.Instance.NowLevel <= 10 && (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First))
                         {
                             num = 0;
                         }
@@ -472,8 +462,6 @@ public class ArrowController : MonoBehaviour
             MessageCentre.SenMessage("StopDoubleHit").Invoke();
         }
         NewArrow.SetActive(true);
-        float distance = Vector3.Distance(NewArrow.transform.position, hitpoint);
-        float time = distance / 5f;
         NewArrow.GetComponent<Arrow>().Fire22(hitpoint);
         MonoSingleton<AudioManager>.Instance.PlaySound(AudioType.Shot2);
 
@@ -803,7 +791,7 @@ public class ArrowController : MonoBehaviour
     /// </summary>
     public void StartGameRandomWinDirection()
     {
-        if ((GamEnum.GamePattern)MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First && MonoSingleton<UIManager>.Instance.GetUI<UIStatusView>().ArrowCount <= 0)
+        if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First && MonoSingleton<UIManager>.Instance.GetUI<UIStatusView>().ArrowCount <= 0)
         {
             return;
         }
@@ -815,13 +803,13 @@ public class ArrowController : MonoBehaviour
             if (MonoSingleton<GameManager>.Instance.SetamePattern != GamEnum.GamePattern.First)
             {
 
-                if (MonoSingleton<GameManager>.Instance.GetLevel() == false || (GamEnum.GamePattern)MonoSingleton<GameManager>.Instance.SetamePattern != GamEnum.GamePattern.First)
+                if (MonoSingleton<GameManager>.Instance.GetLevel() == false || MonoSingleton<GameManager>.Instance.SetamePattern != GamEnum.GamePattern.First)
                 {
                     windPower = _wind = UnityEngine.Random.Range(0f, 3f) / 2f;
                     num = _wind == 2 ? _wind / 4f : _wind / 3f;
                     GetVector3();
                 }
-                else if ((GamEnum.GamePattern)MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First && MonoSingleton<GameManager>.Instance.GetLevel() == true)
+                else if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First && MonoSingleton<GameManager>.Instance.GetLevel() == true)
                 {
                     WindPowerData windPowerData = MonoSingleton<GameManager>.Instance.GetLevelData();
                     switch (MonoSingleton<UIManager>.Instance.GetUI<UIStatusView>().ArrowCount)
@@ -839,7 +827,7 @@ public class ArrowController : MonoBehaviour
             }
         }
 
-        if (MonoSingleton<GameManager>.Instance.NowLevel <= 10 && ((GamEnum.GamePattern)MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First))
+        if (MonoSingleton<GameManager>.Instance.NowLevel <= 10 && (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First))
         {
             num = 0;
             direction = 0;
@@ -984,8 +972,6 @@ public class ArrowController : MonoBehaviour
                 GameObject NewRobotArrow = InatanceRobotArrow();
                 NewRobotArrow.transform.DOLookAt(ArrovTran.transform.position, 0.1f);
                 NewRobotArrow.SetActive(true);
-                float distance = Vector3.Distance(NewRobotArrow.transform.position, hit.point);
-                float time = distance / 5f;
                 NewRobotArrow.GetComponent<Arrow>().GetArrow = GamEnum.ArrowType.Npc;
                 NewRobotArrow.GetComponent<Arrow>().Fire22(hit.point);
                 MonoSingleton<AudioManager>.Instance.PlaySound(AudioType.Shot2);

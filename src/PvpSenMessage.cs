@@ -259,9 +259,9 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
 
     void DataShow()
     {
-        ClassicpVp.gameObject.SetActive(GetPvPStatus(GamEnum.PvpType.ClassicPvp)?false:true);
+        ClassicpVp.gameObject.SetActive(!GetPvPStatus(GamEnum.PvpType.ClassicPvp));
       
-        TimepVp.gameObject.SetActive(GetPvPStatus(GamEnum.PvpType.ShotPvP)?false:true);
+        TimepVp.gameObject.SetActive(!GetPvPStatus(GamEnum.PvpType.ShotPvP));
         PalyeRMaxScore.text = MonoSingleton<GameManager>.Instance.PlayerScore1+"";
     
     }
@@ -284,9 +284,9 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
             case GamEnum.PvpType.TimeLimitPvp:
                 return true;
             case GamEnum.PvpType.ClassicPvp:
-                return MonoSingleton<GameManager>.Instance.PlayerScore1 > 20? true :false;
+                return MonoSingleton<GameManager>.Instance.PlayerScore1 > 20;
             case GamEnum.PvpType.ShotPvP:
-                return MonoSingleton<GameManager>.Instance.PlayerScore1 > 10 ? true :false;
+                return MonoSingleton<GameManager>.Instance.PlayerScore1 > 10;
                
         }
         
@@ -378,8 +378,7 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
             var dis = Con.GetChild(i);
            
             ItemStsus=dis.GetComponent<ItemStsus>();
-            var pvpStage = new PvpStage();
-            pvpStage = pvpStages[i];
+            var pvpStage = pvpStages[i];
             ItemStsus.ResetTextShow(pvpStage, pvPType);
             if (!PvpMananger.Get().GetWaveIsUnk(pvpStage.Num))
             {
@@ -478,14 +477,13 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
  
         GorldCount = pvpStage.Infee;
         DebugHelp.DebugLogError(MonoSingleton<GameManager>.Instance.PlayerScore1+"     玩家数据", this);
-        var p = PvpMananger.Get().GetPvPNpc(MonoSingleton<GameManager>.Instance.PlayerScore1);
-        PvpMananger.Get().NpcData = p;
-        RankPerson person =p;
+        RankPerson person = PvpMananger.Get().GetPvPNpc(MonoSingleton<GameManager>.Instance.PlayerScore1);
+        PvpMananger.Get().NpcData = person;
         DebugHelp.DebugLogError(person.Num + "  / " + person.Score+"     排名 +分数", this);
         try
         {
             rect.GetChild(index).transform.Find("PIcon").GetComponent<Image>().sprite =
-                Resources.Load<Sprite>("UiIcon/" + p.NpcIcon);
+                Resources.Load<Sprite>("UiIcon/" + person.NpcIcon);
             
         }
         catch (Exception)
@@ -619,7 +617,7 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
         var localPosition = Con.GetComponent<RectTransform>().localPosition;
         localPosition.x = 0;
         Con.GetComponent<RectTransform>().localPosition = localPosition;
-        ScrollRect.GetComponent<ScrollRect>().enabled = false;
+        ScrollRect.enabled = false;
         int indexitem = 0;
         
         if (PvpMananger.Get().PvpStage ==null)
@@ -667,7 +665,7 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
         {
             ScrollRect.gameObject.SetActive(false);
         });
-        ScrollRect.GetComponent<ScrollRect>().enabled = true;
+        ScrollRect.enabled = true;
     }
 
     private Vector3 DragStartPos;

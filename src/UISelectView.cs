@@ -205,12 +205,12 @@ public class UISelectView : UIBase
         btn_Equip.GetComponent<Image>().sprite = index == 1 ? EquipmentClick : EquipmentInitSprite;
         btn_Select.GetComponent<Image>().sprite = index == 2 ? ChallengeClick : ChallengeInitSprite;
         btn_Shop.GetComponent<Image>().sprite = index == 3 ? ShoppingClick : ShoppingInitSprite;
-        BgScrollView.SetActive(index==2?true:false );
+        BgScrollView.SetActive(index == 2);
 
         if (MonoSingleton<UIManager>.Instance.GetUI<UIShoppingView>())
         {
             var a = MonoSingleton<UIManager>.Instance.GetUI<UIShoppingView>().gameObject;
-            MonoSingleton<UIManager>.Instance.GetUI<UIShoppingView>().gameObject.SetActive(index == 1 ? true : false);
+            MonoSingleton<UIManager>.Instance.GetUI<UIShoppingView>().gameObject.SetActive(index == 1);
             if (index == 1)
             {
                 a.transform.SetSiblingIndex(3);
@@ -219,7 +219,7 @@ public class UISelectView : UIBase
         if (MonoSingleton<UIManager>.Instance.GetUI<UIMoneyView>())
         {
             var a = MonoSingleton<UIManager>.Instance.GetUI<UIMoneyView>().gameObject;
-            MonoSingleton<UIManager>.Instance.GetUI<UIMoneyView>().gameObject.SetActive(index == 3 ? true : false);
+            MonoSingleton<UIManager>.Instance.GetUI<UIMoneyView>().gameObject.SetActive(index == 3);
             if (index == 3)
             {
                 a.transform.SetSiblingIndex(3);
@@ -355,7 +355,7 @@ public class UISelectView : UIBase
         scrollList.MaxPerLine = 1;
 
         GameObject itemPrefab = Resources.Load<GameObject>("Prefabs/Item/Item");
-        scrollList.Child = itemPrefab as GameObject;
+        scrollList.Child = itemPrefab;
         scrollList.ViewPort = BgScrollView.GetComponent<RectTransform>().sizeDelta;
         scrollList.setBig = 1920;
 

@@ -303,8 +303,6 @@ public class UIStatusView : UIBase
     /// </summary>
     private void Start()
     {
-        bool first = false;
-        string x = SystemInfo.deviceModel;
         MonoSingleton<UIManager>.Instance.StickTran(transform.GetChild(0));
         //播放背景音乐接近
         Scene scene = SceneManager.GetActiveScene();
@@ -464,8 +462,7 @@ public class UIStatusView : UIBase
         //把倒计时UI摘出来后开启
         TimeUI.gameObject.SetActive(true);
         //开启倒计时协程,一开始开启了就会走，最好让摄像头走完再走
-        float WaitTime = GameDefines.COMMON_TIME_TIME;
-        StartCoroutine(waitToOpenReduceTime(WaitTime));
+        StartCoroutine(waitToOpenReduceTime(GameDefines.COMMON_TIME_TIME));
     }
     /// <summary>
     /// 开始倒计时协程
@@ -1668,7 +1665,7 @@ public class UIStatusView : UIBase
     /// <returns></returns>
     IEnumerator waitToShowWind()
     {
-        yield return new WaitUntil(() => { bool i = true; return CanShowWind == i; });
+        yield return new WaitUntil(() => CanShowWind);
         if (!CannotGoon)
         {
             if (!timeGameOver)
@@ -1756,7 +1753,7 @@ public class UIStatusView : UIBase
         yield return new WaitForSeconds(UnityEngine.Random.Range(10f, 20f));
         if (UnityEngine.Random.value >= 0.5f)
         {
-            OppoEmoji.sprite = sprites[UnityEngine.Random.Range(0, 6)];
+            OppoEmoji.sprite = sprites[UnityEngine.Random.Range(0, sprites.Length)];
             OppoEmojiShowBg.SetActive(true);
             StartCoroutine(waitToOpenOppoEmoji());
             yield return new WaitForSeconds(2f);

@@ -380,11 +380,6 @@ namespace UnityEngine
         public static NetworkReachability internetReachability => Engine.Offline ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
     }
 
-    public static class SystemInfo
-    {
-        public static string deviceModel => "Stand-in";
-    }
-
     /// <summary>No device to shake here.</summary>
     public static class Handheld
     {
