@@ -246,7 +246,7 @@ public static class Scenes
 
         RedDotMananger dot = Child<RedDotMananger>("RedDot", canvas);
         Filler.Fill(dot);
-        if (game.SetamePattern == GamEnum.GamePattern.First)
+        if (game.GamePattern == GamEnum.GamePattern.First)
         {
             Prefabs.View("TutorialView", typeof(UITutorialView), canvas);
         }

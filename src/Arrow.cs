@@ -74,7 +74,7 @@ public class Arrow : MonoBehaviour
             yield return null;
         }
         transform.position = point;
-        GamEnum.GamePattern pattern = MonoSingleton<GameManager>.Instance.SetamePattern;
+        GamEnum.GamePattern pattern = MonoSingleton<GameManager>.Instance.GamePattern;
         if (player)
         {
             MonoSingleton<GameManager>.Instance.IsShoting = false;

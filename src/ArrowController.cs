@@ -133,20 +133,20 @@ public class ArrowController : MonoBehaviour
 
     void Start()
     {
-        if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First && UnityEngine.Random.Range(0, 5) >= 4 && MonoSingleton<GameManager>.Instance.GetCondition() != "室内" && MonoSingleton<GameManager>.Instance.GetCondition() != "室内外夕阳")
+        if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.First && UnityEngine.Random.Range(0, 5) >= 4 && MonoSingleton<GameManager>.Instance.GetCondition() != "室内" && MonoSingleton<GameManager>.Instance.GetCondition() != "室内外夕阳")
         {
             ParadropManangerSatusMananger(true);
         }
         SetArrowEffects();
-        if (MonoSingleton<GameManager>.Instance.NowLevel <= 10 && (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First))
+        if (MonoSingleton<GameManager>.Instance.NowLevel <= 10 && (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.First))
         {
             m_windPower = 0;
         }
-        else if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.Pvp
+        else if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.Pvp
             || MonoSingleton<GameManager>.Instance.NowLevel > 10
-            || MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First
-            || MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.PvpRace
-            || MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.PvpClassic)
+            || MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.First
+            || MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.PvpRace
+            || MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.PvpClassic)
         {
             m_windPower = 1;
         }
@@ -175,7 +175,7 @@ public class ArrowController : MonoBehaviour
 
         LoadData();
 
-        if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.Pvp)
+        if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.Pvp)
         {
             StartCoroutine("TimeRobotShot");
         }
@@ -206,12 +206,12 @@ public class ArrowController : MonoBehaviour
 
         if (Input.GetMouseButtonDown(0))
         {
-            if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First && MonoSingleton<UIManager>.Instance.GetUI<UITutorialView>().NeedToPause)
+            if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.First && MonoSingleton<UIManager>.Instance.GetUI<UITutorialView>().NeedToPause)
             {
                 return;
             }
             MonoSingleton<UIManager>.Instance.GetUI<UIStatusView>().ImmidiateCameraMove();
-            if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.PvpRace || MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.PvpClassic)
+            if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.PvpRace || MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.PvpClassic)
             {
                 if (!RaceCanShot)
                 {
@@ -245,7 +245,7 @@ public class ArrowController : MonoBehaviour
                 }
 
                 float _wind = 0;
-                if (MonoSingleton<GameManager>.Instance.SetamePattern != GamEnum.GamePattern.First && MessageCentre.SenMessage("TimeSlider") != null && MessageCentre.SenMessage("TimeSlider").Invoke()
+                if (MonoSingleton<GameManager>.Instance.GamePattern != GamEnum.GamePattern.First && MessageCentre.SenMessage("TimeSlider") != null && MessageCentre.SenMessage("TimeSlider").Invoke()
                     && num > 0 && direction != 0)
                 {
                     _wind = 2;
@@ -254,7 +254,7 @@ public class ArrowController : MonoBehaviour
                 {
                     m_windPower = _wind = 1;
                 }
-                if (MonoSingleton<GameManager>.Instance.NowLevel <= 10 && (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First))
+                if (MonoSingleton<GameManager>.Instance.NowLevel <= 10 && (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.First))
                 {
                     num = 0;
                 }
@@ -341,7 +341,7 @@ public class ArrowController : MonoBehaviour
                         {
                             windPower = m_windPower = 1;
                         }
-                        if (MonoSingleton<GameManager>.Instance.NowLevel <= 10 && (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First))
+                        if (MonoSingleton<GameManager>.Instance.NowLevel <= 10 && (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.First))
                         {
                             num = 0;
                         }
@@ -358,7 +358,7 @@ public class ArrowController : MonoBehaviour
                         MonoSingleton<GameManager>.Instance.CanShot = false;
                         waitTime = 0;
                         MonoSingleton<GameManager>.Instance.isDown = false;
-                        if (MonoSingleton<GameManager>.Instance.SetamePattern != GamEnum.GamePattern.First)
+                        if (MonoSingleton<GameManager>.Instance.GamePattern != GamEnum.GamePattern.First)
                         {
                             StartGameRandomWinDirection();
                         }
@@ -791,25 +791,25 @@ public class ArrowController : MonoBehaviour
     /// </summary>
     public void StartGameRandomWinDirection()
     {
-        if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First && MonoSingleton<UIManager>.Instance.GetUI<UIStatusView>().ArrowCount <= 0)
+        if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.First && MonoSingleton<UIManager>.Instance.GetUI<UIStatusView>().ArrowCount <= 0)
         {
             return;
         }
-        if (MonoSingleton<GameManager>.Instance.SetamePattern != GamEnum.GamePattern.First)
+        if (MonoSingleton<GameManager>.Instance.GamePattern != GamEnum.GamePattern.First)
         {
             num = 0;
             float _wind = 0;
             string str = string.Empty;
-            if (MonoSingleton<GameManager>.Instance.SetamePattern != GamEnum.GamePattern.First)
+            if (MonoSingleton<GameManager>.Instance.GamePattern != GamEnum.GamePattern.First)
             {
 
-                if (MonoSingleton<GameManager>.Instance.GetLevel() == false || MonoSingleton<GameManager>.Instance.SetamePattern != GamEnum.GamePattern.First)
+                if (MonoSingleton<GameManager>.Instance.GetLevel() == false || MonoSingleton<GameManager>.Instance.GamePattern != GamEnum.GamePattern.First)
                 {
                     windPower = _wind = UnityEngine.Random.Range(0f, 3f) / 2f;
                     num = _wind == 2 ? _wind / 4f : _wind / 3f;
                     GetVector3();
                 }
-                else if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First && MonoSingleton<GameManager>.Instance.GetLevel() == true)
+                else if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.First && MonoSingleton<GameManager>.Instance.GetLevel() == true)
                 {
                     WindPowerData windPowerData = MonoSingleton<GameManager>.Instance.GetLevelData();
                     switch (MonoSingleton<UIManager>.Instance.GetUI<UIStatusView>().ArrowCount)
@@ -827,7 +827,7 @@ public class ArrowController : MonoBehaviour
             }
         }
 
-        if (MonoSingleton<GameManager>.Instance.NowLevel <= 10 && (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First))
+        if (MonoSingleton<GameManager>.Instance.NowLevel <= 10 && (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.First))
         {
             num = 0;
             direction = 0;
@@ -841,7 +841,7 @@ public class ArrowController : MonoBehaviour
     }
     public string GetDirectionData()
     {
-        if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First)
+        if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.First)
         {
             return "0/0";
         }
@@ -873,7 +873,7 @@ public class ArrowController : MonoBehaviour
     }
     public string GetDirectionData(float wind, int direc)
     {
-        if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.Pvp)
+        if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.Pvp)
         {
             return "0/0";
         }

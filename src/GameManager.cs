@@ -15,7 +15,7 @@ public class GameManager : MonoSingleton<GameManager>
         public float ResistWindPower;
     }
 
-    public GamEnum.GamePattern SetamePattern = GamEnum.GamePattern.Common;
+    public GamEnum.GamePattern GamePattern = GamEnum.GamePattern.Common;
     /// <summary>正在玩的关</summary>
     public int NowLevel = 1;
     public bool isPause;

@@ -78,7 +78,7 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
         PanelMove(true);
         NotReachableReset();
         pvpStages = MonoSingleton<GameManager>.Instance.ReadPvpStageList;
-        MonoSingleton<GameManager>.Instance.SetamePattern = GamEnum.GamePattern.Common;
+        MonoSingleton<GameManager>.Instance.GamePattern = GamEnum.GamePattern.Common;
         ResetPvPanel();
         CloseHint(GamEnum.PvpHintType.PanelClose);
     }
@@ -350,12 +350,12 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
             mpvpType = GamEnum.GamePattern.Pvp;
         }
 
-       if (MonoSingleton<GameManager>.Instance.SetamePattern == mpvpType)
+       if (MonoSingleton<GameManager>.Instance.GamePattern == mpvpType)
         {
             return;
         }
 
-       MonoSingleton<GameManager>.Instance.SetamePattern = IscommonPVP? mpvpType:MonoSingleton<GameManager>.Instance.SetamePattern;
+       MonoSingleton<GameManager>.Instance.GamePattern = IscommonPVP? mpvpType:MonoSingleton<GameManager>.Instance.GamePattern;
         ToggleReset(pvPType);
         
         //查看获取pvp的状态
@@ -829,10 +829,10 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
 
     private void ToggleReset(GamEnum.PvpType pvpType)
     {
-        TimeToggle.alpha = MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.Pvp ? 1 : 0;
-        ClassicToggle.alpha = MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.PvpClassic
+        TimeToggle.alpha = MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.Pvp ? 1 : 0;
+        ClassicToggle.alpha = MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.PvpClassic
             ? 1
             : 0;
-        ShotToggle.alpha = MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.PvpRace ? 1 : 0;
+        ShotToggle.alpha = MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.PvpRace ? 1 : 0;
     }
 }

@@ -34,7 +34,7 @@ public class RobotCameraController : MonoBehaviour
         }
         ArrowCount++;
         UIStatusView view = MonoSingleton<UIManager>.Instance.GetUI<UIStatusView>();
-        if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.PvpClassic)
+        if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.PvpClassic)
         {
             view.ComputeScore();
             PvpMananger.Get().PlyerPvpShotScore = 0;

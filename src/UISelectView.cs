@@ -229,7 +229,7 @@ public class UISelectView : UIBase
     
     void EnterPVP()
     {
-        MonoSingleton<GameManager>.Instance.SetamePattern = GamEnum.GamePattern.Pvp;
+        MonoSingleton<GameManager>.Instance.GamePattern = GamEnum.GamePattern.Pvp;
         OnClickSelectStage();
     }
     

@@ -95,7 +95,7 @@ public class UISelectViewController : MonoBehaviour
     {
         Click();
         Game.NowLevel = stage;
-        Game.SetamePattern = stage == 1 ? GamEnum.GamePattern.First : GamEnum.GamePattern.Common;
+        Game.GamePattern = stage == 1 ? GamEnum.GamePattern.First : GamEnum.GamePattern.Common;
         Game.LoadScene("LoadScene");
     }
 

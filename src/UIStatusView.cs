@@ -227,10 +227,10 @@ public class UIStatusView : UIBase
     #region 函数实现
     public void SetWindPowerShowData(string text)
     {
-        if (MonoSingleton<GameManager>.Instance.SetamePattern != GamEnum.GamePattern.First)
+        if (MonoSingleton<GameManager>.Instance.GamePattern != GamEnum.GamePattern.First)
         {
             string[] data = text.Split('/');
-            if (data[0] == "0" ? true : (MonoSingleton<GameManager>.Instance.NowLevel <= 10 && MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.Common) || float.Parse(data[1]).ToString("f2") == "0.00")
+            if (data[0] == "0" ? true : (MonoSingleton<GameManager>.Instance.NowLevel <= 10 && MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.Common) || float.Parse(data[1]).ToString("f2") == "0.00")
             {
                 m_windPowerUi.SetActive(false);
             }
@@ -255,7 +255,7 @@ public class UIStatusView : UIBase
                 });
             }
         }
-        else if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First)
+        else if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.First)
         {
             //特殊情况需要特殊考虑，在新手教学地图中
             if ((FirstEnterArrow[0] && !FirstEnterArrow[1] && !FirstEnterArrow[2]) || (FirstEnterArrow[0] && FirstEnterArrow[1] && !FirstEnterArrow[2]))
@@ -386,7 +386,7 @@ public class UIStatusView : UIBase
     /// </summary>
     public void PanelToLoad()
     {
-        switch (MonoSingleton<GameManager>.Instance.SetamePattern)
+        switch (MonoSingleton<GameManager>.Instance.GamePattern)
         {
             case GamEnum.GamePattern.Common:               //如果是正常模式就开启箭头尺
                 CommonPanel.gameObject.SetActive(true);
@@ -419,7 +419,7 @@ public class UIStatusView : UIBase
             default:
                 break;
         }
-        if (MonoSingleton<GameManager>.Instance.SetamePattern != GamEnum.GamePattern.Common && MonoSingleton<GameManager>.Instance.SetamePattern != GamEnum.GamePattern.First)
+        if (MonoSingleton<GameManager>.Instance.GamePattern != GamEnum.GamePattern.Common && MonoSingleton<GameManager>.Instance.GamePattern != GamEnum.GamePattern.First)
         {
             CommonalityUiShow();
             PvpTimePanelInfo();
@@ -431,7 +431,7 @@ public class UIStatusView : UIBase
     void InitAnimation()
     {
         //如果是第一关
-        if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First)
+        if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.First)
             return;
         TitleObj.transform.DOLocalMoveY(-TitleObj.GetComponent<RectTransform>().sizeDelta.y / 2, 0.8f);
         CommonObj.transform.DOLocalMoveY(-CommonObj.GetComponent<RectTransform>().sizeDelta.y / 2, 0.8f);
@@ -491,7 +491,7 @@ public class UIStatusView : UIBase
     /// </summary>
     public void PvpUIShow(GamEnum.ArrowType arrowType)
     {
-        switch (MonoSingleton<GameManager>.Instance.SetamePattern)
+        switch (MonoSingleton<GameManager>.Instance.GamePattern)
         {
             case GamEnum.GamePattern.Pvp:         //当前为对战模式的显示
                 PvpTimePatternUiShowReset(arrowType);
@@ -549,7 +549,7 @@ public class UIStatusView : UIBase
         PlayerPVPScore.text = "0";
         NpcScore.text = "0";
         DoubleHitCountText.text = "X" + DoubleHitCopunt;
-        if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.Pvp)
+        if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.Pvp)
         {
             //对战模式下面才开启时间限制
             PvPTime = GameDefines.PvpTime;
@@ -780,7 +780,7 @@ public class UIStatusView : UIBase
         MonoSingleton<GameManager>.Instance.ThisNowScore = 0;
         MonoSingleton<GameManager>.Instance.PvpNowScore = 0;
 
-        if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.Common)
+        if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.Common)
         {
             nowstage = MonoSingleton<GameManager>.Instance.ReadStageList[MonoSingleton<GameManager>.Instance.NowLevel - 1];             //获得当前的游戏关卡数据
 
@@ -814,16 +814,16 @@ public class UIStatusView : UIBase
 
         text_NowScore.text = MonoSingleton<GameManager>.Instance.ThisNowScore.ToString();                                                  //当前分数
 
-        if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.Common)
+        if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.Common)
         {
             text_TargetScore.text = GoldScore.ToString();
             text_Stage.text = MonoSingleton<GameManager>.Instance.NowLevel.ToString();                                                     //当前关卡数 
         }
-        else if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First)
+        else if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.First)
         {
             GoldScore = 100;
         }
-        else if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.PvpClassic)
+        else if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.PvpClassic)
         {
             for (int i = 0; i < StarImagePool.Length; i++)
             {
@@ -861,7 +861,7 @@ public class UIStatusView : UIBase
         t2 = InitCamera.transform.DOLocalRotate(CharactorCamera.transform.localEulerAngles, 4.0f).SetUpdate(false).SetEase(Ease.OutQuad).OnComplete(() =>
         {
             SetWindPowerShowData(ArrowController.Instance.GetDirectionData());
-            if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.PvpClassic)
+            if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.PvpClassic)
             {
                 StartCoroutine(waitToShowTurns());
             }
@@ -899,7 +899,7 @@ public class UIStatusView : UIBase
             InitCamera.SetActive(false);
             CanFastForward = false;
             SetWindPowerShowData(ArrowController.Instance.GetDirectionData());//为了达到第一次进入时摄像机能够正常动作问题，不得不在此处调用显示风力风向尺的方法
-            if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.PvpClassic)
+            if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.PvpClassic)
             {
                 StartCoroutine(waitToShowTurns());
             }
@@ -1031,7 +1031,7 @@ public class UIStatusView : UIBase
 
         ShowScore += score;
 
-        if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.Common)
+        if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.Common)
         {
 
 
@@ -1049,7 +1049,7 @@ public class UIStatusView : UIBase
             }
             StartCoroutine(RecoverCamera());
         }
-        else if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.Pvp)
+        else if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.Pvp)
         {
             if (!isShowing)
             {
@@ -1057,7 +1057,7 @@ public class UIStatusView : UIBase
             }
             StartCoroutine(RecoverCamera());
         }
-        else if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First)
+        else if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.First)
         {
             if (!isShowing)
             {
@@ -1065,7 +1065,7 @@ public class UIStatusView : UIBase
             }
             StartCoroutine(RecoverCamera());
         }
-        else if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.PvpClassic)
+        else if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.PvpClassic)
         {
 
         }
@@ -1113,11 +1113,11 @@ public class UIStatusView : UIBase
         PvpUIShow(arrowType);
 
         StartCoroutine(waitToShowPVPRaceScore(score));
-        if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.Pvp && arrowType == GamEnum.ArrowType.Player)
+        if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.Pvp && arrowType == GamEnum.ArrowType.Player)
         {
             StartCoroutine(RecoverCamera());
         }
-        else if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.PvpRace || MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.PvpClassic)
+        else if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.PvpRace || MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.PvpClassic)
         {
             StartCoroutine(RecoverCamera());
             StartCoroutine(waitToShowPvpScore(score));
@@ -1140,7 +1140,7 @@ public class UIStatusView : UIBase
     {
         yield return new WaitForSeconds(RecoverCameraTime * MonoSingleton<GameManager>.Instance.CameraSpeed);                     //摄像机等待1.5的时候就跳转回来
         MonoSingleton<GameManager>.Instance.HaveToChange = false;
-        if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First)
+        if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.First)
         {
             FirstEnter();
         }
@@ -1148,7 +1148,7 @@ public class UIStatusView : UIBase
         MonoSingleton<GameManager>.Instance.IsCameraChange = false;
         Time.timeScale = 1.0f;
 
-        if (MonoSingleton<GameManager>.Instance.CanBanlance || (MonoSingleton<GameManager>.Instance.ThisNowScore >= GoldScore && MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.Common))
+        if (MonoSingleton<GameManager>.Instance.CanBanlance || (MonoSingleton<GameManager>.Instance.ThisNowScore >= GoldScore && MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.Common))
         {
             if (MonoSingleton<GameManager>.Instance.ThisNowScore < CopperScore)
             {
@@ -1172,21 +1172,21 @@ public class UIStatusView : UIBase
         }
         else
         {
-            if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.Pvp)
+            if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.Pvp)
             {
                 if (MessageCentre.SenMessage("DoubleHitCopuntShow") != null)
                 {
                     MessageCentre.SenMessage("DoubleHitCopuntShow")();
                 }
             }
-            else if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.PvpRace && isplayer)
+            else if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.PvpRace && isplayer)
             {
                 if (MessageCentre.SenMessage("DoubleHitCopuntShow") != null)
                 {
                     MessageCentre.SenMessage("DoubleHitCopuntShow")();
                 }
             }
-            if (MonoSingleton<GameManager>.Instance.SetamePattern != GamEnum.GamePattern.PvpRace && MonoSingleton<GameManager>.Instance.SetamePattern != GamEnum.GamePattern.PvpClassic)
+            if (MonoSingleton<GameManager>.Instance.GamePattern != GamEnum.GamePattern.PvpRace && MonoSingleton<GameManager>.Instance.GamePattern != GamEnum.GamePattern.PvpClassic)
             {
                 CharactorCamera.GetComponent<Camera>().enabled = true;
             }
@@ -1205,7 +1205,7 @@ public class UIStatusView : UIBase
                 nowCamera.gameObject.SetActive(false);
             }                                                       //当前摄像机不为第一视角摄像机
 
-            if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.First)
+            if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.First)
             {
                 if (FirstEnterArrow[0] && !FirstEnterArrow[1])
                 {
@@ -1308,7 +1308,7 @@ public class UIStatusView : UIBase
     {
         isShowing = true;
         yield return new WaitForSeconds(1);
-        if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.Common)
+        if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.Common)
         {
             if (ShowScore == 0)
             {
@@ -1364,7 +1364,7 @@ public class UIStatusView : UIBase
         isShowing = true;
         yield return new WaitForSeconds(1);
         MonoSingleton<AudioManager>.Instance.PlaySound(AudioType.Goal);
-        if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.Common)
+        if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.Common)
         {
             if (score == 0)
             {
@@ -1404,12 +1404,12 @@ public class UIStatusView : UIBase
     }
     public void ReduceArrowNum()
     {
-        if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.Common && MonoSingleton<GameManager>.Instance.WaveType == GamEnum.WaveType.Time)
+        if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.Common && MonoSingleton<GameManager>.Instance.WaveType == GamEnum.WaveType.Time)
         {
             return;
         }
 
-        if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.Common && CanReduce)
+        if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.Common && CanReduce)
         {
             CanReduce = false;
             StartCoroutine(waitToReduce());
@@ -1427,7 +1427,7 @@ public class UIStatusView : UIBase
                 }
             }
         }
-        if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.PvpRace && CanReduce)
+        if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.PvpRace && CanReduce)
         {
             CanReduce = false;
             StartCoroutine(waitToReduce());
@@ -1672,7 +1672,7 @@ public class UIStatusView : UIBase
             {
                 SetWindPowerShowData(ArrowController.Instance.GetDirectionData());
             }
-            if (MonoSingleton<GameManager>.Instance.SetamePattern == GamEnum.GamePattern.PvpClassic)
+            if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.PvpClassic)
             {
                 StartCoroutine(waitToShowTurns());
             }

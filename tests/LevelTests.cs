@@ -22,7 +22,7 @@ public class LevelTests
     {
         Fresh.Start(seed);
         Game.NowLevel = level;
-        Game.SetamePattern = pattern;
+        Game.GamePattern = pattern;
         Host.Load(scene);
         Host.Wait(wait);
     }

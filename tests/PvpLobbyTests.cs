@@ -59,9 +59,9 @@ public class PvpLobbyTests
         Assert.Equal("15", Host.Find(Panel + "PalyeRMaxScore").GetComponent<Text>().text);
         Click("pvpTypePanel/ClassicPvp");
         Assert.Equal("20 SCORES TO UNLOCK", Hint());
-        Assert.Equal(GamEnum.GamePattern.Pvp, Game.SetamePattern);
+        Assert.Equal(GamEnum.GamePattern.Pvp, Game.GamePattern);
         Click("pvpTypePanel/ShotPvP");
-        Assert.Equal(GamEnum.GamePattern.PvpRace, Game.SetamePattern);
+        Assert.Equal(GamEnum.GamePattern.PvpRace, Game.GamePattern);
         Assert.Equal(1, Host.Find(Panel + "pvpTypePanel/ShotToggle").GetComponent<CanvasGroup>().alpha);
     }
 
@@ -75,7 +75,7 @@ public class PvpLobbyTests
         Open(best, 500);
         Click("pvpTypePanel/" + mode);
         Assert.Equal(hint ?? "", Hint());
-        Assert.Equal(pattern, Game.SetamePattern);
+        Assert.Equal(pattern, Game.GamePattern);
     }
 
     [Fact]

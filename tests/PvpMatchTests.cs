@@ -44,7 +44,7 @@ public class PvpMatchTests
     static void Level(GamEnum.GamePattern pattern, int seed = 1)
     {
         Fresh.Start(seed);
-        MonoSingleton<GameManager>.Instance.SetamePattern = pattern;
+        MonoSingleton<GameManager>.Instance.GamePattern = pattern;
         PvpMananger.Get().PvpStage = MonoSingleton<GameManager>.Instance.ReadPvpStageList[0];
         PvpMananger.Get().NpcData = PvpMananger.Get().GetPvPNpc(0);
         Host.Load("工地晴天");

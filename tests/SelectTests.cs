@@ -91,7 +91,7 @@ public class SelectTests
         Assert.Equal(1, Host.Find(Menu + "SurePage/GoldImage").transform.localScale.x, 2);
         Click("SurePage/btn_Play");
         Assert.Equal(17, Game.NowLevel);
-        Assert.Equal(GamEnum.GamePattern.Common, Game.SetamePattern);
+        Assert.Equal(GamEnum.GamePattern.Common, Game.GamePattern);
         Assert.Contains("scene: LoadScene", Fresh.Log.ToString());
     }
 
@@ -108,7 +108,7 @@ public class SelectTests
         Host.Wait(2);
         Click("SurePage/btn_Play");
         Assert.Equal(level, Game.NowLevel);
-        Assert.Equal(pattern, Game.SetamePattern);
+        Assert.Equal(pattern, Game.GamePattern);
     }
 
     [Fact]
