@@ -245,7 +245,7 @@ public class ArrowController : MonoBehaviour
                 }
 
                 float _wind = 0;
-                if (MonoSingleton<GameManager>.Instance.GamePattern != GamEnum.GamePattern.First && MessageCentre.SenMessage("TimeSlider") != null && MessageCentre.SenMessage("TimeSlider").Invoke()
+                if (MonoSingleton<GameManager>.Instance.GamePattern != GamEnum.GamePattern.First && MessageCentre.GetMessage("TimeSlider") != null && MessageCentre.GetMessage("TimeSlider").Invoke()
                     && num > 0 && direction != 0)
                 {
                     _wind = 2;
@@ -332,7 +332,7 @@ public class ArrowController : MonoBehaviour
                         MonoSingleton<UIManager>.Instance.GetUI<UIStatusView>().ArrowCount--;
                         TweenMananger.StopTween();
                         MonoSingleton<GameManager>.Instance.IsCameraChange = true;
-                        if (MessageCentre.SenMessage("TimeSlider") != null && MessageCentre.SenMessage("TimeSlider").Invoke()
+                        if (MessageCentre.GetMessage("TimeSlider") != null && MessageCentre.GetMessage("TimeSlider").Invoke()
                             && num > 0 && direction != 0)
                         {
                             windPower = 2;
@@ -457,9 +457,9 @@ public class ArrowController : MonoBehaviour
     /// <param name="hitpoint">目标点</param>
     private void Shot(Vector3 hitpoint)
     {
-        if (MessageCentre.SenMessage("StopDoubleHit") != null)
+        if (MessageCentre.GetMessage("StopDoubleHit") != null)
         {
-            MessageCentre.SenMessage("StopDoubleHit").Invoke();
+            MessageCentre.GetMessage("StopDoubleHit").Invoke();
         }
         NewArrow.SetActive(true);
         NewArrow.GetComponent<Arrow>().Fire22(hitpoint);

@@ -16,21 +16,21 @@ public static class MessageCentre
     }
 
     /// <summary>登记的回调，没有则为null</summary>
-    public static MessUpdate SenMessage(string name)
+    public static MessUpdate GetMessage(string name)
     {
         MessUpdate callback;
         messages.TryGetValue(name, out callback);
         return callback;
     }
 
-    public static void DesEvcent(string name)
+    public static void RemoveMessage(string name)
     {
         messages.Remove(name);
     }
 
     /// <summary>有登记就调用</summary>
-    public static void PlaySenMessage(string name)
+    public static void PlayMessage(string name)
     {
-        SenMessage(name)?.Invoke();
+        GetMessage(name)?.Invoke();
     }
 }

@@ -790,7 +790,7 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
     private Dictionary<String,ItemStsus> ItemDic=new Dictionary<string, ItemStsus>();
     void OnDisable()
     {
-        MessageCentre.PlaySenMessage("MAINBUTTON");
+        MessageCentre.PlayMessage("MAINBUTTON");
         ClosePanelDataSet(GamEnum.PvpHintType.PanelClose);
         MonoSingleton<UIManager>.Instance.DesMianPnael();
     }

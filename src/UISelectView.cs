@@ -668,8 +668,8 @@ public class UISelectView : UIBase
 
     private void OnDestroy()
     {
-        MessageCentre.DesEvcent(GameDefines.PvpResetPaenlLoad);
-        MessageCentre.DesEvcent("MAINBUTTON");
+        MessageCentre.RemoveMessage(GameDefines.PvpResetPaenlLoad);
+        MessageCentre.RemoveMessage("MAINBUTTON");
         MonoSingleton<UIManager>.Instance.MianPanelRemove();
         DOShakeTween?.Kill();
     }

@@ -607,8 +607,8 @@ public class UIStatusView : UIBase
                 StopDoubleHit();            //当前滑动条的动画效果停止，所有的倍数清零这些操作就在停止里实现了！！
                 DoubleHitCopunt = 0;
                 DoubleHitCountText.text = "X" + DoubleHitCopunt;
-                MessageCentre.DesEvcent("TimeSlider");
-                MessageCentre.DesEvcent("DoubleHitCopuntShow");
+                MessageCentre.RemoveMessage("TimeSlider");
+                MessageCentre.RemoveMessage("DoubleHitCopuntShow");
                 DoubleHintImageTween = null;
             });
         });
@@ -662,9 +662,9 @@ public class UIStatusView : UIBase
     /// </summary>
     private void OnDestroy()
     {
-        MessageCentre.DesEvcent("TimeSlider");
-        MessageCentre.DesEvcent("StopDoubleHit");
-        MessageCentre.DesEvcent("DoubleHitCopuntShow");
+        MessageCentre.RemoveMessage("TimeSlider");
+        MessageCentre.RemoveMessage("StopDoubleHit");
+        MessageCentre.RemoveMessage("DoubleHitCopuntShow");
     }
     /// <summary>
     /// 对战模式下Npc的每一局出箭的分数的管理类，为了增加游戏的趣味性，Npc的每支箭的得分主要是体现在自动加分这块
@@ -1174,16 +1174,16 @@ public class UIStatusView : UIBase
         {
             if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.Pvp)
             {
-                if (MessageCentre.SenMessage("DoubleHitCopuntShow") != null)
+                if (MessageCentre.GetMessage("DoubleHitCopuntShow") != null)
                 {
-                    MessageCentre.SenMessage("DoubleHitCopuntShow")();
+                    MessageCentre.GetMessage("DoubleHitCopuntShow")();
                 }
             }
             else if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.PvpRace && isplayer)
             {
-                if (MessageCentre.SenMessage("DoubleHitCopuntShow") != null)
+                if (MessageCentre.GetMessage("DoubleHitCopuntShow") != null)
                 {
-                    MessageCentre.SenMessage("DoubleHitCopuntShow")();
+                    MessageCentre.GetMessage("DoubleHitCopuntShow")();
                 }
             }
             if (MonoSingleton<GameManager>.Instance.GamePattern != GamEnum.GamePattern.PvpRace && MonoSingleton<GameManager>.Instance.GamePattern != GamEnum.GamePattern.PvpClassic)
