@@ -61,7 +61,7 @@ public class Arrow : MonoBehaviour
         UIStatusView view = MonoSingleton<UIManager>.Instance.GetUI<UIStatusView>();
         if (player)
         {
-            MonoSingleton<GameManager>.Instance.IsShoting = true;
+            MonoSingleton<GameManager>.Instance.IsShooting = true;
             view.ReduceArrowNum();
         }
         GetComponent<BoxCollider>().enabled = false;
@@ -77,7 +77,7 @@ public class Arrow : MonoBehaviour
         GamEnum.GamePattern pattern = MonoSingleton<GameManager>.Instance.GamePattern;
         if (player)
         {
-            MonoSingleton<GameManager>.Instance.IsShoting = false;
+            MonoSingleton<GameManager>.Instance.IsShooting = false;
             if (MonoSingleton<GameManager>.Instance.HaveToChange && pattern != GamEnum.GamePattern.PvpRace && pattern != GamEnum.GamePattern.PvpClassic)
             {
                 yield break;

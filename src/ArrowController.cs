@@ -190,7 +190,7 @@ public class ArrowController : MonoBehaviour
             return;
         }
 
-        if (MonoSingleton<GameManager>.Instance.IsShoting)
+        if (MonoSingleton<GameManager>.Instance.IsShooting)
         {
             return;
         }
@@ -915,11 +915,11 @@ public class ArrowController : MonoBehaviour
 
     private IEnumerator TimeRobotShot()
     {
-        if (PvpMananger.Get().PlyerPvpShotScore > PvpMananger.Get().NpcShotScore)
+        if (PvpMananger.Get().PlayerPvpShotScore > PvpMananger.Get().NpcShotScore)
         {
             StopTime = UnityEngine.Random.Range(GameDefines.RobotPvpTime - UnityEngine.Random.Range(0f, 2f) * (PvpMananger.Get().PvpStage.Num / 4 + SaveData.SaveVictoryData / 5), GameDefines.RobotPvpTime);
         }
-        else if (PvpMananger.Get().PlyerPvpShotScore <= PvpMananger.Get().NpcShotScore)
+        else if (PvpMananger.Get().PlayerPvpShotScore <= PvpMananger.Get().NpcShotScore)
         {
             StopTime = UnityEngine.Random.Range(GameDefines.RobotPvpTime, GameDefines.RobotPvpTime + UnityEngine.Random.Range(0f, 2f) * PvpMananger.Get().PvpStage.Num / 4f);
         }
@@ -943,19 +943,19 @@ public class ArrowController : MonoBehaviour
     {
 
         Transform ArrovTran = null;
-        if (PvpMananger.Get().PlyerPvpShotScore > PvpMananger.Get().NpcShotScore)
+        if (PvpMananger.Get().PlayerPvpShotScore > PvpMananger.Get().NpcShotScore)
         {
-            ArrovTran = LevelManangr._instance().GetShotDot(PvpMananger.Get().PlyerPvpShotScore - PvpMananger.Get().NpcShotScore, GamEnum.ScoreType.HighMark);
+            ArrovTran = LevelManangr._instance().GetShotDot(PvpMananger.Get().PlayerPvpShotScore - PvpMananger.Get().NpcShotScore, GamEnum.ScoreType.HighMark);
         }
-        else if (PvpMananger.Get().PlyerPvpShotScore <= PvpMananger.Get().NpcShotScore)
+        else if (PvpMananger.Get().PlayerPvpShotScore <= PvpMananger.Get().NpcShotScore)
         {
-            ArrovTran = LevelManangr._instance().GetShotDot(PvpMananger.Get().NpcShotScore - PvpMananger.Get().PlyerPvpShotScore, GamEnum.ScoreType.LowGrade);
+            ArrovTran = LevelManangr._instance().GetShotDot(PvpMananger.Get().NpcShotScore - PvpMananger.Get().PlayerPvpShotScore, GamEnum.ScoreType.LowGrade);
         }
         if (ArrovTran != null)
         {
             GetWindFctor();
 
-            if (PvpMananger.Get().PlyerPvpShotScore - PvpMananger.Get().NpcShotScore >= 15)
+            if (PvpMananger.Get().PlayerPvpShotScore - PvpMananger.Get().NpcShotScore >= 15)
             {
 
                 m_num = 0;
@@ -1042,7 +1042,7 @@ public class ArrowController : MonoBehaviour
 
 
         }
-        float _wind = PvpMananger.Get().PlyerPvpShotScore < PvpMananger.Get().NpcShotScore ? UnityEngine.Random.Range(2.3f, 4f) : UnityEngine.Random.Range(0f, 1f);
+        float _wind = PvpMananger.Get().PlayerPvpShotScore < PvpMananger.Get().NpcShotScore ? UnityEngine.Random.Range(2.3f, 4f) : UnityEngine.Random.Range(0f, 1f);
         m_num = _wind == 2 ? _wind / 4f * (1 - MonoSingleton<GameManager>.Instance.weaponAddition) : _wind / 3f * (1 - MonoSingleton<GameManager>.Instance.weaponAddition);
     }
 

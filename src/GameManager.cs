@@ -21,7 +21,7 @@ public class GameManager : MonoSingleton<GameManager>
     public bool isPause;
     public bool isDown;
     public bool CanShot;
-    public bool IsShoting;
+    public bool IsShooting;
     public bool IsCameraChange;
     public bool HaveTarget;
     public bool HaveToChange;
@@ -32,11 +32,11 @@ public class GameManager : MonoSingleton<GameManager>
     public int ThisNowScore;
     public int PvpNowScore;
     /// <summary>可以结算了</summary>
-    public bool CanBanlance;
+    public bool CanBalance;
     /// <summary>竞速对战里刚射的是机器人</summary>
     public bool PvpRaceIsRob;
     /// <summary>要看的广告：1复活 2对战入场 3金币</summary>
-    public int WhitchAd;
+    public int WhichAd;
     /// <summary>对战入场广告看完了</summary>
     public bool PvpAds;
     /// <summary>对战的场景名</summary>
@@ -100,13 +100,13 @@ public class GameManager : MonoSingleton<GameManager>
     }
 
     /// <summary>玩家对战最高分</summary>
-    public int PlayerScore1
+    public int PlayerScore
     {
         get { return SaveData.Instance.PvpMaxScore; }
     }
 
     /// <summary>读是金币数，赋值是加上这么多金币</summary>
-    public int SetGetPlayerGold1
+    public int SetGetPlayerGold
     {
         get { return SaveData.Instance.PlayerGold; }
         set { SaveData.Instance.PlayerGold += value; }

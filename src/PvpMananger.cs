@@ -16,7 +16,7 @@ public class PvpMananger
         return instance ?? (instance = new PvpMananger());
     }
 
-    public int PlyerPvpShotScore;
+    public int PlayerPvpShotScore;
     public int NpcShotScore;
     /// <summary>选中的对战关卡，没选过为null</summary>
     public PvpStage PvpStage;
@@ -32,25 +32,25 @@ public class PvpMananger
         persons = DataModel.Load<RankPerson>();
     }
 
-    public void ResetSore()
+    public void ResetScore()
     {
-        PlyerPvpShotScore = 0;
+        PlayerPvpShotScore = 0;
         NpcShotScore = 0;
     }
 
     /// <summary>第num关已解锁</summary>
-    public bool GetWaveIsUnk(int num)
+    public bool GetWaveIsUnlock(int num)
     {
         return PlayerPrefs.GetInt("PvpUnlock" + num, 0) == 1;
     }
 
     /// <summary>解锁第num关要的分数</summary>
-    public int GetWaveIsUnk(int num, bool score)
+    public int GetWaveIsUnlock(int num, bool score)
     {
         return MonoSingleton<GameManager>.Instance.ReadPvpStageList.Find(s => s.Num == num).Unlock;
     }
 
-    public void SetunlockLevel(int num, bool unlock)
+    public void SetUnlockLevel(int num, bool unlock)
     {
         PlayerPrefs.SetInt("PvpUnlock" + num, unlock ? 1 : 0);
     }
@@ -58,7 +58,7 @@ public class PvpMananger
     /// <summary>已解锁的最高关，没有为0</summary>
     public int GetWaveData()
     {
-        return MonoSingleton<GameManager>.Instance.ReadPvpStageList.Where(s => GetWaveIsUnk(s.Num)).Select(s => s.Num).DefaultIfEmpty(0).Max();
+        return MonoSingleton<GameManager>.Instance.ReadPvpStageList.Where(s => GetWaveIsUnlock(s.Num)).Select(s => s.Num).DefaultIfEmpty(0).Max();
     }
 
     /// <summary>分数最接近score的三个对手里随机一个</summary>

@@ -224,7 +224,7 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
         EventTriggerListener.Get(VSShowClose).onClick = (a) =>
         {
             MonoSingleton<AudioManager>.Instance.AudioPlay(AudioType.Click);
-            TaskMananger.PvpType1 = GamEnum.PvpType.One;
+            TaskMananger.PvpType = GamEnum.PvpType.One;
             VSPanel.SetActive(false);
             vstween?.Kill();
             MonoSingleton<AudioManager>.Instance.StopMusicPlay();
@@ -262,7 +262,7 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
         ClassicpVp.gameObject.SetActive(!GetPvPStatus(GamEnum.PvpType.ClassicPvp));
       
         TimepVp.gameObject.SetActive(!GetPvPStatus(GamEnum.PvpType.ShotPvP));
-        PalyeRMaxScore.text = MonoSingleton<GameManager>.Instance.PlayerScore1+"";
+        PalyeRMaxScore.text = MonoSingleton<GameManager>.Instance.PlayerScore+"";
     
     }
     
@@ -284,9 +284,9 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
             case GamEnum.PvpType.TimeLimitPvp:
                 return true;
             case GamEnum.PvpType.ClassicPvp:
-                return MonoSingleton<GameManager>.Instance.PlayerScore1 > 20;
+                return MonoSingleton<GameManager>.Instance.PlayerScore > 20;
             case GamEnum.PvpType.ShotPvP:
-                return MonoSingleton<GameManager>.Instance.PlayerScore1 > 10;
+                return MonoSingleton<GameManager>.Instance.PlayerScore > 10;
                
         }
         
@@ -346,7 +346,7 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
         else if (pvPType == GamEnum.PvpType.TimeLimitPvp)
         {
             IscommonPVP = true;
-            TaskMananger.PvpType1 = GamEnum.PvpType.TimeLimitPvp;
+            TaskMananger.PvpType = GamEnum.PvpType.TimeLimitPvp;
             mpvpType = GamEnum.GamePattern.Pvp;
         }
 
@@ -364,7 +364,7 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
         {
             return;
         }
-        TaskMananger.PvpType1 = pvPType;
+        TaskMananger.PvpType = pvPType;
         LevelselectPanel.SetActive(true);
         PvpMananger.Get().PvpType = pvPType;
         m_PvpType = pvPType;
@@ -380,11 +380,11 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
             ItemStsus=dis.GetComponent<ItemStsus>();
             var pvpStage = pvpStages[i];
             ItemStsus.ResetTextShow(pvpStage, pvPType);
-            if (!PvpMananger.Get().GetWaveIsUnk(pvpStage.Num))
+            if (!PvpMananger.Get().GetWaveIsUnlock(pvpStage.Num))
             {
                 if (MonoSingleton<GameManager>.Instance.PvpNowScore >= pvpStage.Unlock)
                 {
-                    PvpMananger.Get().SetunlockLevel(pvpStage.Num, true);
+                    PvpMananger.Get().SetUnlockLevel(pvpStage.Num, true);
                 }
             }
 
@@ -397,10 +397,10 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
                     ClosePanelDataSet(GamEnum.PvpHintType.LevelClose);
                 }
                 Parameterinsatcen();
-                if (PvpMananger.Get().GetWaveIsUnk(pvpStage.Num))
+                if (PvpMananger.Get().GetWaveIsUnlock(pvpStage.Num))
                 {
                     
-                    if (MonoSingleton<GameManager>.Instance.SetGetPlayerGold1 >= pvpStage.Infee)
+                    if (MonoSingleton<GameManager>.Instance.SetGetPlayerGold >= pvpStage.Infee)
                     {
                         VSShow(pvpStage,1);
                     
@@ -413,7 +413,7 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
                 }
                 else
                 {
-                    UIHintMananger._instance.SetShowData(PvpMananger.Get().GetWaveIsUnk(pvpStage.Num,true) +" SCORES UNLOCK ");
+                    UIHintMananger._instance.SetShowData(PvpMananger.Get().GetWaveIsUnlock(pvpStage.Num,true) +" SCORES UNLOCK ");
                    
                 }
             };
@@ -421,7 +421,7 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
             {
                 MonoSingleton<AudioManager>.Instance.AudioPlay(AudioType.Click);
                 Parameterinsatcen();
-                if (PvpMananger.Get().GetWaveIsUnk(pvpStage.Num))
+                if (PvpMananger.Get().GetWaveIsUnlock(pvpStage.Num))
                 {
                     StopAllCoroutines();
                     StartCoroutine(waitToOpenPvp(pvpStage));
@@ -476,8 +476,8 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
         rect.transform.localPosition = dis;
  
         GorldCount = pvpStage.Infee;
-        DebugHelp.DebugLogError(MonoSingleton<GameManager>.Instance.PlayerScore1+"     玩家数据", this);
-        RankPerson person = PvpMananger.Get().GetPvPNpc(MonoSingleton<GameManager>.Instance.PlayerScore1);
+        DebugHelp.DebugLogError(MonoSingleton<GameManager>.Instance.PlayerScore+"     玩家数据", this);
+        RankPerson person = PvpMananger.Get().GetPvPNpc(MonoSingleton<GameManager>.Instance.PlayerScore);
         PvpMananger.Get().NpcData = person;
         DebugHelp.DebugLogError(person.Num + "  / " + person.Score+"     排名 +分数", this);
         try
@@ -523,7 +523,7 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
                                     CutScene(pvpStage.LevelPrefab);
                                     if (v == 1)
                                     {
-                                        MonoSingleton<GameManager>.Instance.SetGetPlayerGold1 =
+                                        MonoSingleton<GameManager>.Instance.SetGetPlayerGold =
                                             -pvpStage.Infee;
  
                                     }
@@ -531,7 +531,7 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
                                     {
                                         var infee = pvpStage.Infee - 600;
                                         infee = infee >= 0 ? infee : 0;
-                                        MonoSingleton<GameManager>.Instance.SetGetPlayerGold1 =
+                                        MonoSingleton<GameManager>.Instance.SetGetPlayerGold =
                                             -infee;
                                        
                                     }
@@ -543,7 +543,7 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
     IEnumerator waitToOpenPvp(PvpStage pvpStage)
     {
         Debug.LogError("等着播广告");
-        MonoSingleton<GameManager>.Instance.WhitchAd = 2;
+        MonoSingleton<GameManager>.Instance.WhichAd = 2;
 
         if (SaveData.Instance.HasBuySubscrip)
         {
@@ -817,7 +817,7 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
         {
             ThisCanvasGroup.DOFade(0, 0.1f).SetEase(Ease.Linear).SetAutoKill();
             transform.DOLocalMoveX((Thisrect.sizeDelta.x), 0.3f).SetEase(Ease.Linear).SetAutoKill().OnComplete(()=> {
-                TaskMananger.PvpType1 = GamEnum.PvpType.One;
+                TaskMananger.PvpType = GamEnum.PvpType.One;
                 this.gameObject.SetActive(false);
             });
         }

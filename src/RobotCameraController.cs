@@ -37,7 +37,7 @@ public class RobotCameraController : MonoBehaviour
         if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.PvpClassic)
         {
             view.ComputeScore();
-            PvpMananger.Get().PlyerPvpShotScore = 0;
+            PvpMananger.Get().PlayerPvpShotScore = 0;
             PvpMananger.Get().NpcShotScore = 0;
         }
         else if (view.ArrowCount <= 0)

@@ -9,7 +9,7 @@ public static class TaskMananger
     private static List<TaskData> tasks;
 
     /// <summary>当前在玩的对战类型，One是不在对战中</summary>
-    public static GamEnum.PvpType PvpType1;
+    public static GamEnum.PvpType PvpType;
 
     private static List<TaskData> Tasks
     {
@@ -21,7 +21,7 @@ public static class TaskMananger
     {
         foreach (TaskData task in Tasks)
         {
-            if (task.PvpType == PvpType1 && score >= task.Score)
+            if (task.PvpType == PvpType && score >= task.Score)
             {
                 PlayerPrefs.SetInt("Task" + task.ID, PlayerPrefs.GetInt("Task" + task.ID, 0) + 1);
             }

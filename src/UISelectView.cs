@@ -148,7 +148,7 @@ public class UISelectView : UIBase
     {
         InputField.gameObject.SetActive(false);
         btn_VIP.gameObject.SetActive(false);
-        TaskMananger.PvpType1 = GamEnum.PvpType.One;
+        TaskMananger.PvpType = GamEnum.PvpType.One;
         MonoSingleton<UIManager>.Instance.AddMianPanel(gameObject);
         MonoSingleton<UIManager>.Instance.StickTran(transform.GetChild(0));
         btn_Setting.onClick.AddListener(SettingFunc);

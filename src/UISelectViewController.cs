@@ -105,7 +105,7 @@ public class UISelectViewController : MonoBehaviour
     void GoldAd()
     {
         Click();
-        Game.WhitchAd = 3;
+        Game.WhichAd = 3;
         UpAdManager.Instance.ShowRewardAd();
     }
 }

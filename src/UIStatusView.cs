@@ -306,7 +306,7 @@ public class UIStatusView : UIBase
         MonoSingleton<UIManager>.Instance.StickTran(transform.GetChild(0));
         //播放背景音乐接近
         Scene scene = SceneManager.GetActiveScene();
-        PvpMananger.Get().ResetSore();
+        PvpMananger.Get().ResetScore();
 
         switch (scene.name)
         {
@@ -534,7 +534,7 @@ public class UIStatusView : UIBase
     /// <returns></returns>
     IEnumerator WaitToJumpBalance()
     {
-        yield return new WaitUntil(() => !MonoSingleton<GameManager>.Instance.IsShoting);
+        yield return new WaitUntil(() => !MonoSingleton<GameManager>.Instance.IsShooting);
         GameOver = true;
         GL.Clear(false, true, Color.black);
         MonoSingleton<GameManager>.Instance.LoadScene("Balance");
@@ -570,7 +570,7 @@ public class UIStatusView : UIBase
     /// </summary>
     public void PvpTimePatternUiShowReset(GamEnum.ArrowType arrowType)
     {
-        PlayerPVPScore.text = PvpMananger.Get().PlyerPvpShotScore + "";
+        PlayerPVPScore.text = PvpMananger.Get().PlayerPvpShotScore + "";
         NpcScore.text = PvpMananger.Get().NpcShotScore + "";
         int Getnum = 0;
         if (arrowType == GamEnum.ArrowType.Npc)     //当前射的是Npc就不进行更改就行了
@@ -671,10 +671,10 @@ public class UIStatusView : UIBase
     /// </summary>
     public void RobotShotMananger()
     {
-        if (PvpMananger.Get().NpcShotScore > PvpMananger.Get().PlyerPvpShotScore)
-            PvpMananger.Get().NpcShotScore += Random.Range(0, PvpMananger.Get().NpcShotScore - PvpMananger.Get().PlyerPvpShotScore);
+        if (PvpMananger.Get().NpcShotScore > PvpMananger.Get().PlayerPvpShotScore)
+            PvpMananger.Get().NpcShotScore += Random.Range(0, PvpMananger.Get().NpcShotScore - PvpMananger.Get().PlayerPvpShotScore);
         else
-            PvpMananger.Get().NpcShotScore += Random.Range(0, (PvpMananger.Get().PlyerPvpShotScore - PvpMananger.Get().NpcShotScore) >= 10 ? 10 : PvpMananger.Get().PlyerPvpShotScore - PvpMananger.Get().NpcShotScore);
+            PvpMananger.Get().NpcShotScore += Random.Range(0, (PvpMananger.Get().PlayerPvpShotScore - PvpMananger.Get().NpcShotScore) >= 10 ? 10 : PvpMananger.Get().PlayerPvpShotScore - PvpMananger.Get().NpcShotScore);
 
 
     }
@@ -832,14 +832,14 @@ public class UIStatusView : UIBase
             }
         }
 
-        MonoSingleton<GameManager>.Instance.IsShoting = false;
+        MonoSingleton<GameManager>.Instance.IsShooting = false;
 
         for (int i = 0; i < ArrowList.Count; i++)
         {
             ArrowList[i].GetComponent<Image>().sprite = HaveSprite;
         }
 
-        MonoSingleton<GameManager>.Instance.CanBanlance = false;
+        MonoSingleton<GameManager>.Instance.CanBalance = false;
     }
     /// <summary>
     /// 初始化摄像机移动
@@ -1095,7 +1095,7 @@ public class UIStatusView : UIBase
         if (arrowType == GamEnum.ArrowType.Player)
         {
             isplayer = false;
-            PvpMananger.Get().PlyerPvpShotScore += score;
+            PvpMananger.Get().PlayerPvpShotScore += score;
             Playerentrepot = score;
             MonoSingleton<GameManager>.Instance.PvpRaceIsRob = false;
             if (score >= 10)
@@ -1148,7 +1148,7 @@ public class UIStatusView : UIBase
         MonoSingleton<GameManager>.Instance.IsCameraChange = false;
         Time.timeScale = 1.0f;
 
-        if (MonoSingleton<GameManager>.Instance.CanBanlance || (MonoSingleton<GameManager>.Instance.ThisNowScore >= GoldScore && MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.Common))
+        if (MonoSingleton<GameManager>.Instance.CanBalance || (MonoSingleton<GameManager>.Instance.ThisNowScore >= GoldScore && MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.Common))
         {
             if (MonoSingleton<GameManager>.Instance.ThisNowScore < CopperScore)
             {
@@ -1421,7 +1421,7 @@ public class UIStatusView : UIBase
                     ArrowList[i].GetComponent<Image>().sprite = NoSprite;
                     if (i == ArrowList.Count - 1)
                     {
-                        MonoSingleton<GameManager>.Instance.CanBanlance = true;
+                        MonoSingleton<GameManager>.Instance.CanBalance = true;
                     }
                     break;
                 }
@@ -1520,7 +1520,7 @@ public class UIStatusView : UIBase
     {
         MonoSingleton<GameManager>.Instance.StartGame();
         HasOpenAds = true;
-        MonoSingleton<GameManager>.Instance.CanBanlance = false;
+        MonoSingleton<GameManager>.Instance.CanBalance = false;
         AdsPage.SetActive(false);
         for (int i = 4; i > 1; i--)
         {
@@ -1573,7 +1573,7 @@ public class UIStatusView : UIBase
     /// <returns>大于零的话就是正常射击状态，反之就为最后一局了</returns>
     public bool ComputeScore()
     {
-        playerscore = PvpMananger.Get().PlyerPvpShotScore;
+        playerscore = PvpMananger.Get().PlayerPvpShotScore;
         npcscore = PvpMananger.Get().NpcShotScore;
         if (playerscore > npcscore)
         {

@@ -82,7 +82,7 @@ public class UIStatusViewController : MonoBehaviour
             view.RecoverGame();
             return;
         }
-        Game.WhitchAd = 1;
+        Game.WhichAd = 1;
         UpAdManager.Instance.ShowRewardAd();
     }
 

@@ -80,7 +80,7 @@ public class PvpMatchTests
         Host.Wait(8);
         Assert.True(PvpMananger.Get().NpcShotScore > 0);
         Has("PvpTimePanel/NpcScore", "text=\"" + PvpMananger.Get().NpcShotScore + "\"");
-        Assert.Equal(10, PvpMananger.Get().PlyerPvpShotScore);
+        Assert.Equal(10, PvpMananger.Get().PlayerPvpShotScore);
         Assert.Equal(4, View.ArrowCount);
         Host.Wait(55);
         Assert.Contains("TIME OUT\nscene: Balance", Log.Replace("\r", ""));
@@ -178,7 +178,7 @@ public class PvpMatchTests
         Level(GamEnum.GamePattern.PvpClassic);
         foreach (string r in rounds.Split(' '))
         {
-            PvpMananger.Get().PlyerPvpShotScore = r == "P" ? 9 : 6;
+            PvpMananger.Get().PlayerPvpShotScore = r == "P" ? 9 : 6;
             PvpMananger.Get().NpcShotScore = r == "N" ? 8 : 6;
             Assert.Equal(r != "D", View.ComputeScore());
             Host.Wait(1.5f);
@@ -221,12 +221,12 @@ public class PvpMatchTests
     public void RobotArrowScoresForTheRobotByTheGap(int player, int npc, int min, int max)
     {
         Level(GamEnum.GamePattern.Pvp, 3);
-        PvpMananger.Get().PlyerPvpShotScore = player;
+        PvpMananger.Get().PlayerPvpShotScore = player;
         PvpMananger.Get().NpcShotScore = npc;
         Host.Call("Player/FirstPersonCamera/Bow", "SetRobotArrow");
         Host.Wait(1.5f);
         Assert.InRange(PvpMananger.Get().NpcShotScore - npc, min, max);
-        Assert.Equal(player, PvpMananger.Get().PlyerPvpShotScore);
+        Assert.Equal(player, PvpMananger.Get().PlayerPvpShotScore);
         Assert.Equal(5, View.ArrowCount);
         Assert.Equal(GamEnum.ArrowType.Npc, MonoSingleton<GameManager>.Instance.ArrowList.Last().GetComponent<Arrow>().GetArrow);
     }

@@ -1,5 +1,5 @@
 // Stand-in for the ad network: there are no ads here, so a reward ad counts as watched at once
-// and its reward goes to the ad asked for by GameManager.WhitchAd.
+// and its reward goes to the ad asked for by GameManager.WhichAd.
 using UnityEngine;
 
 /// <summary>
@@ -12,7 +12,7 @@ public class UpAdManager
     /// <summary>看激励广告：1复活（RecoverGame），2对战入场（PvpAds），3得100金币（FreshCoinsShow）</summary>
     public void ShowRewardAd()
     {
-        int ad = MonoSingleton<GameManager>.Instance.WhitchAd;
+        int ad = MonoSingleton<GameManager>.Instance.WhichAd;
         Debug.Log("Ad: reward ad " + ad + " watched");
         switch (ad)
         {
