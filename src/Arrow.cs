@@ -18,7 +18,7 @@ public class Arrow : MonoBehaviour
     /// <summary>
     /// 飞向目标点，落下后按靶心距离计分：靶心10分，靶边1分，不在靶上0分
     /// </summary>
-    public void Fire22(Vector3 point)
+    public void Fire(Vector3 point)
     {
         int score = 0;
         Vector3 dir = (point - transform.position).normalized;
@@ -34,7 +34,7 @@ public class Arrow : MonoBehaviour
     /// <summary>
     /// 直线飞向目标点，未中靶
     /// </summary>
-    public void StreightShot(Vector3 point, Vector3 dir, int kind)
+    public void StraightShot(Vector3 point, Vector3 dir, int kind)
     {
         StartCoroutine(Fly(point, 0));
     }

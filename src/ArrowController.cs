@@ -31,8 +31,8 @@ public class ArrowController : MonoBehaviour
 
     public bool RaceCanShot;//是否可以射击
 
-    private Vector3 initTartRot1;
-    private Vector3 initTartRot2;
+    private Vector3 initTargetRot1;
+    private Vector3 initTargetRot2;
 
     private Ray ray;
     private RaycastHit hit;
@@ -115,12 +115,12 @@ public class ArrowController : MonoBehaviour
     private int direction;//风向标 ：” 0 表示无风，1表示右上，2表示左上 ,3 表左下 ，4表右下：
     private Vector3 windPowerVector3 = new Vector3(0.02f, 0.02f, 0);
     private float windPower;
-    private float num;
+    private float windDeflection;
 
     public Transform Exitpos;
     private int RobotArrowNum; //机器人的Arrow序号
     public Transform Startpos;
-    private float m_x, m_y, m_z, m_num;
+    private float m_x, m_y, m_z, m_deflection;
     private float StopTime;
 
     void Awake()
@@ -156,8 +156,8 @@ public class ArrowController : MonoBehaviour
         InitRwPos = CharactorObj.transform.localPosition;
         InitRwRotation = CharactorObj.transform.localEulerAngles;
 
-        initTartRot1 = Xian1.transform.localEulerAngles;
-        initTartRot2 = Xian2.transform.localEulerAngles;
+        initTargetRot1 = Xian1.transform.localEulerAngles;
+        initTargetRot2 = Xian2.transform.localEulerAngles;
 
         rect = UICanvas.GetComponent<RectTransform>();
         ShotVec = new Vector3(0, 0, 1);
@@ -210,7 +210,7 @@ public class ArrowController : MonoBehaviour
             {
                 return;
             }
-            MonoSingleton<UIManager>.Instance.GetUI<UIStatusView>().ImmidiateCameraMove();
+            MonoSingleton<UIManager>.Instance.GetUI<UIStatusView>().ImmediateCameraMove();
             if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.PvpRace || MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.PvpClassic)
             {
                 if (!RaceCanShot)
@@ -246,7 +246,7 @@ public class ArrowController : MonoBehaviour
 
                 float _wind = 0;
                 if (MonoSingleton<GameManager>.Instance.GamePattern != GamEnum.GamePattern.First && MessageCentre.GetMessage("TimeSlider") != null && MessageCentre.GetMessage("TimeSlider").Invoke()
-                    && num > 0 && direction != 0)
+                    && windDeflection > 0 && direction != 0)
                 {
                     _wind = 2;
                 }
@@ -256,9 +256,9 @@ public class ArrowController : MonoBehaviour
                 }
                 if (MonoSingleton<GameManager>.Instance.NowLevel <= 10 && (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.First))
                 {
-                    num = 0;
+                    windDeflection = 0;
                 }
-                ray = new Ray(TargetPoint.transform.position, TargetPoint.transform.forward + windPowerVector3 * ((num / _wind * (1 - MonoSingleton<GameManager>.Instance.PlayerAddData1.ResistWindPower / 100))));
+                ray = new Ray(TargetPoint.transform.position, TargetPoint.transform.forward + windPowerVector3 * ((windDeflection / _wind * (1 - MonoSingleton<GameManager>.Instance.PlayerAddData1.ResistWindPower / 100))));
                 if (Physics.Raycast(ray, out hit, -3f))
                 {
                     Debug.DrawLine(ray.origin, hit.point, Color.red);
@@ -317,7 +317,7 @@ public class ArrowController : MonoBehaviour
             if (Input.GetMouseButtonUp(0))
             {
                 isopen = true;
-                ReaetPos();
+                ResetPos();
                 RedDotMananger._instance.BehaviorManagement(false);
 
                 if (MonoSingleton<UIManager>.Instance.GetUI<UIStatusView>() && isCancelButton)
@@ -333,7 +333,7 @@ public class ArrowController : MonoBehaviour
                         TweenMananger.StopTween();
                         MonoSingleton<GameManager>.Instance.IsCameraChange = true;
                         if (MessageCentre.GetMessage("TimeSlider") != null && MessageCentre.GetMessage("TimeSlider").Invoke()
-                            && num > 0 && direction != 0)
+                            && windDeflection > 0 && direction != 0)
                         {
                             windPower = 2;
                         }
@@ -343,14 +343,14 @@ public class ArrowController : MonoBehaviour
                         }
                         if (MonoSingleton<GameManager>.Instance.NowLevel <= 10 && (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.First))
                         {
-                            num = 0;
+                            windDeflection = 0;
                         }
-                        DebugHelp.DebugLogError(num + "     num的和", this);
+                        DebugHelp.DebugLogError(windDeflection + "     num的和", this);
                         DebugHelp.DebugLogError((1 - MonoSingleton<GameManager>.Instance.PlayerAddData1.ResistWindPower / 100) + "      WeaponResis", this);
-                        DebugHelp.DebugLogError((num / windPower * (1 - MonoSingleton<GameManager>.Instance.PlayerAddData1.ResistWindPower / 100)) + "                ResistWindPower", this);
-                        DebugHelp.DebugLogError((windPowerVector3 * ((num / windPower * (1 - MonoSingleton<GameManager>.Instance.PlayerAddData1.ResistWindPower / 100)))) + "                windPowerVector3", this);
+                        DebugHelp.DebugLogError((windDeflection / windPower * (1 - MonoSingleton<GameManager>.Instance.PlayerAddData1.ResistWindPower / 100)) + "                ResistWindPower", this);
+                        DebugHelp.DebugLogError((windPowerVector3 * ((windDeflection / windPower * (1 - MonoSingleton<GameManager>.Instance.PlayerAddData1.ResistWindPower / 100)))) + "                windPowerVector3", this);
 
-                        ray = new Ray(TargetPoint.transform.position, TargetPoint.transform.forward + windPowerVector3 * ((num / windPower * (1 - MonoSingleton<GameManager>.Instance.PlayerAddData1.ResistWindPower / 100))));
+                        ray = new Ray(TargetPoint.transform.position, TargetPoint.transform.forward + windPowerVector3 * ((windDeflection / windPower * (1 - MonoSingleton<GameManager>.Instance.PlayerAddData1.ResistWindPower / 100))));
                         if (Physics.Raycast(ray, out hit, Mathf.Infinity))
                         {
                             Debug.DrawLine(ray.origin, hit.point, Color.red);
@@ -436,15 +436,15 @@ public class ArrowController : MonoBehaviour
 
     private void SetArrowEffects()
     {
-        string ectureName = MonoSingleton<GameManager>.Instance.GetTextureName();
-        DebugHelp.DebugLogError(ectureName + "  TextureName", this);
-        effects = ResourcesCache.Get().GetEffects<GameObject>(ectureName);
+        string textureName = MonoSingleton<GameManager>.Instance.GetTextureName();
+        DebugHelp.DebugLogError(textureName + "  TextureName", this);
+        effects = ResourcesCache.Get().GetEffects<GameObject>(textureName);
         ResourcesCache.Get().EffectsRecycling(effects, trailRenderer);
         effects.transform.SetAsFirstSibling();
     }
-    private void SetRobotEffects(int num)
+    private void SetRobotEffects(int effectID)
     {
-        string EffectName = MonoSingleton<GameManager>.Instance.arrowEffects.Find(e => e.ID == num).EffectsID;
+        string EffectName = MonoSingleton<GameManager>.Instance.arrowEffects.Find(e => e.ID == effectID).EffectsID;
         GameObject effects = ResourcesCache.Get().GetEffects<GameObject>(EffectName);
         ResourcesCache.Get().EffectsRecycling(effects, trailRendererRobot);
         effects.transform.SetAsFirstSibling();
@@ -462,7 +462,7 @@ public class ArrowController : MonoBehaviour
             MessageCentre.GetMessage("StopDoubleHit").Invoke();
         }
         NewArrow.SetActive(true);
-        NewArrow.GetComponent<Arrow>().Fire22(hitpoint);
+        NewArrow.GetComponent<Arrow>().Fire(hitpoint);
         MonoSingleton<AudioManager>.Instance.PlaySound(AudioType.Shot2);
 
         MonoSingleton<GameManager>.Instance.ArrowList.Add(NewArrow);
@@ -493,7 +493,7 @@ public class ArrowController : MonoBehaviour
     {
         NewArrow.SetActive(true);
         NewArrow.transform.LookAt(hitpoint);
-        NewArrow.GetComponent<Arrow>().StreightShot(hitpoint, (hitpoint - NewArrow.transform.position).normalized, i);
+        NewArrow.GetComponent<Arrow>().StraightShot(hitpoint, (hitpoint - NewArrow.transform.position).normalized, i);
         MonoSingleton<AudioManager>.Instance.PlaySound(AudioType.Shot);
         MonoSingleton<GameManager>.Instance.ArrowList.Add(NewArrow);
         NewArrow.transform.eulerAngles = TargetPoint.transform.parent.eulerAngles;//使角度正确
@@ -731,7 +731,7 @@ public class ArrowController : MonoBehaviour
     /// <summary>
     /// 状态重置 还原
     /// </summary>
-    public void ReaetPos()
+    public void ResetPos()
     {
         foreach (Tween a in tweens)
         {
@@ -741,8 +741,8 @@ public class ArrowController : MonoBehaviour
         DOTween.To(() => arrowAni.transform.localPosition, (x) => arrowAni.transform.localPosition = x, startpos, time - 0.4f).SetUpdate(false);
         DOTween.To(() => arrowAni.transform.localEulerAngles, (x) => arrowAni.transform.localEulerAngles = x, rotate, time - 0.4f).SetUpdate(false);
 
-        DOTween.To(() => Xian1.transform.localEulerAngles, (x) => Xian1.transform.localEulerAngles = x, initTartRot1, time - 0.4f).SetUpdate(false);
-        DOTween.To(() => Xian2.transform.localEulerAngles, (x) => Xian2.transform.localEulerAngles = x, initTartRot2, time - 0.4f).SetUpdate(false);
+        DOTween.To(() => Xian1.transform.localEulerAngles, (x) => Xian1.transform.localEulerAngles = x, initTargetRot1, time - 0.4f).SetUpdate(false);
+        DOTween.To(() => Xian2.transform.localEulerAngles, (x) => Xian2.transform.localEulerAngles = x, initTargetRot2, time - 0.4f).SetUpdate(false);
 
         time = 0;
         ismove = false;
@@ -797,7 +797,7 @@ public class ArrowController : MonoBehaviour
         }
         if (MonoSingleton<GameManager>.Instance.GamePattern != GamEnum.GamePattern.First)
         {
-            num = 0;
+            windDeflection = 0;
             float _wind = 0;
             string str = string.Empty;
             if (MonoSingleton<GameManager>.Instance.GamePattern != GamEnum.GamePattern.First)
@@ -806,7 +806,7 @@ public class ArrowController : MonoBehaviour
                 if (MonoSingleton<GameManager>.Instance.GetLevel() == false || MonoSingleton<GameManager>.Instance.GamePattern != GamEnum.GamePattern.First)
                 {
                     windPower = _wind = UnityEngine.Random.Range(0f, 3f) / 2f;
-                    num = _wind == 2 ? _wind / 4f : _wind / 3f;
+                    windDeflection = _wind == 2 ? _wind / 4f : _wind / 3f;
                     GetVector3();
                 }
                 else if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.First && MonoSingleton<GameManager>.Instance.GetLevel() == true)
@@ -821,7 +821,7 @@ public class ArrowController : MonoBehaviour
                         case 5: str = windPowerData.Arrow5; break;
                     }
                     windPower = _wind = float.Parse(str.Split('/')[1]) / 2;
-                    num = _wind == 2 ? _wind / 4f : _wind / 3f;
+                    windDeflection = _wind == 2 ? _wind / 4f : _wind / 3f;
                     GetVector3(int.Parse(str.Split('/')[0]));
                 }
             }
@@ -829,14 +829,14 @@ public class ArrowController : MonoBehaviour
 
         if (MonoSingleton<GameManager>.Instance.NowLevel <= 10 && (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.First))
         {
-            num = 0;
+            windDeflection = 0;
             direction = 0;
         }
     }
     public void SetGameWindDirection(float wind, int direction)
     {
         float _wind = windPower = wind;
-        num = _wind == 2 ? _wind / 4f : _wind / 3f;
+        windDeflection = _wind == 2 ? _wind / 4f : _wind / 3f;
         SetVector3(direction);
     }
     public string GetDirectionData()
@@ -868,7 +868,7 @@ public class ArrowController : MonoBehaviour
         }
         if (direction <= 0)
         {
-            num = 0;
+            windDeflection = 0;
         }
     }
     public string GetDirectionData(float wind, int direc)
@@ -896,7 +896,7 @@ public class ArrowController : MonoBehaviour
         }
         if (direction == 0)
         {
-            num = 0;
+            windDeflection = 0;
         }
     }
     private void OnDrawGizmos()
@@ -942,38 +942,38 @@ public class ArrowController : MonoBehaviour
     public void SetRobotArrow()
     {
 
-        Transform ArrovTran = null;
+        Transform shotDot = null;
         if (PvpMananger.Get().PlayerPvpShotScore > PvpMananger.Get().NpcShotScore)
         {
-            ArrovTran = LevelManangr._instance().GetShotDot(PvpMananger.Get().PlayerPvpShotScore - PvpMananger.Get().NpcShotScore, GamEnum.ScoreType.HighMark);
+            shotDot = LevelManangr._instance().GetShotDot(PvpMananger.Get().PlayerPvpShotScore - PvpMananger.Get().NpcShotScore, GamEnum.ScoreType.HighMark);
         }
         else if (PvpMananger.Get().PlayerPvpShotScore <= PvpMananger.Get().NpcShotScore)
         {
-            ArrovTran = LevelManangr._instance().GetShotDot(PvpMananger.Get().NpcShotScore - PvpMananger.Get().PlayerPvpShotScore, GamEnum.ScoreType.LowGrade);
+            shotDot = LevelManangr._instance().GetShotDot(PvpMananger.Get().NpcShotScore - PvpMananger.Get().PlayerPvpShotScore, GamEnum.ScoreType.LowGrade);
         }
-        if (ArrovTran != null)
+        if (shotDot != null)
         {
-            GetWindFctor();
+            GetWindFactor();
 
             if (PvpMananger.Get().PlayerPvpShotScore - PvpMananger.Get().NpcShotScore >= 15)
             {
 
-                m_num = 0;
+                m_deflection = 0;
             }
             else
             {
-                m_num = UnityEngine.Random.Range(0, m_num);
+                m_deflection = UnityEngine.Random.Range(0, m_deflection);
             }
-            Ray ray = new Ray(Startpos.position, ((ArrovTran.transform.position - Startpos.transform.position).normalized + new Vector3(m_x, m_y, m_z) * m_num) * 1000);
+            Ray ray = new Ray(Startpos.position, ((shotDot.transform.position - Startpos.transform.position).normalized + new Vector3(m_x, m_y, m_z) * m_deflection) * 1000);
             Physics.Raycast(ray, out RaycastHit hit);
             if (hit.collider != null)
             {
                 TweenMananger.StopTween();
-                GameObject NewRobotArrow = InatanceRobotArrow();
-                NewRobotArrow.transform.DOLookAt(ArrovTran.transform.position, 0.1f);
+                GameObject NewRobotArrow = InstantiateRobotArrow();
+                NewRobotArrow.transform.DOLookAt(shotDot.transform.position, 0.1f);
                 NewRobotArrow.SetActive(true);
                 NewRobotArrow.GetComponent<Arrow>().GetArrow = GamEnum.ArrowType.Npc;
-                NewRobotArrow.GetComponent<Arrow>().Fire22(hit.point);
+                NewRobotArrow.GetComponent<Arrow>().Fire(hit.point);
                 MonoSingleton<AudioManager>.Instance.PlaySound(AudioType.Shot2);
                 MonoSingleton<GameManager>.Instance.ArrowList.Add(NewRobotArrow);
                 NewRobotArrow.transform.SetParent(ArrowPool.transform);
@@ -992,7 +992,7 @@ public class ArrowController : MonoBehaviour
     }
 
 
-    public GameObject InatanceRobotArrow()
+    public GameObject InstantiateRobotArrow()
     {
         GameObject NewRobotArrow = Instantiate(RobotArrow);
         NewRobotArrow.transform.SetParent(transform);
@@ -1003,7 +1003,7 @@ public class ArrowController : MonoBehaviour
         NewRobotArrow.SetActive(false);
         return NewRobotArrow;
     }
-    public void GetWindFctor()
+    public void GetWindFactor()
     {
 
         switch (UnityEngine.Random.Range(0, 5))
@@ -1043,7 +1043,7 @@ public class ArrowController : MonoBehaviour
 
         }
         float _wind = PvpMananger.Get().PlayerPvpShotScore < PvpMananger.Get().NpcShotScore ? UnityEngine.Random.Range(2.3f, 4f) : UnityEngine.Random.Range(0f, 1f);
-        m_num = _wind == 2 ? _wind / 4f * (1 - MonoSingleton<GameManager>.Instance.weaponAddition) : _wind / 3f * (1 - MonoSingleton<GameManager>.Instance.weaponAddition);
+        m_deflection = _wind == 2 ? _wind / 4f * (1 - MonoSingleton<GameManager>.Instance.weaponAddition) : _wind / 3f * (1 - MonoSingleton<GameManager>.Instance.weaponAddition);
     }
 
     public void ParadropManangerSatusMananger(bool trueOrFalse)

@@ -792,7 +792,7 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
     {
         MessageCentre.PlayMessage("MAINBUTTON");
         ClosePanelDataSet(GamEnum.PvpHintType.PanelClose);
-        MonoSingleton<UIManager>.Instance.DesMianPnael();
+        MonoSingleton<UIManager>.Instance.RemoveMainPanel();
     }
     private CanvasGroup GCanvas;
     private CanvasGroup LCanvas;

@@ -23,7 +23,7 @@ public class RobotCameraController : MonoBehaviour
     /// <summary>
     /// isRob为false：玩家刚射完，换机器人；为true：机器人刚射完，换玩家
     /// </summary>
-    public void MoveBwtweenCamera(bool isRob)
+    public void MoveBetweenCamera(bool isRob)
     {
         cam.enabled = !isRob;
         ArrowController.Instance.CharactorCamera.enabled = isRob;

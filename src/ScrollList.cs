@@ -38,7 +38,7 @@ namespace Assets.UI
         /// <summary>
         /// 纵向间距
         /// </summary>
-        public void SetVerticle(float space)
+        public void SetVertical(float space)
         {
             spaceY = space;
         }

@@ -51,7 +51,7 @@ public class UIManager : MonoSingleton<UIManager>
         stick = tran;
     }
 
-    public void AddMianPanel(GameObject panel)
+    public void AddMainPanel(GameObject panel)
     {
         mainPanels.Add(panel);
     }
@@ -59,7 +59,7 @@ public class UIManager : MonoSingleton<UIManager>
     /// <summary>
     /// 去掉最后打开的主面板
     /// </summary>
-    public void DesMianPnael()
+    public void RemoveMainPanel()
     {
         if (mainPanels.Count > 0)
         {
@@ -67,7 +67,7 @@ public class UIManager : MonoSingleton<UIManager>
         }
     }
 
-    public void MianPanelRemove()
+    public void ClearMainPanels()
     {
         mainPanels.Clear();
     }

@@ -149,7 +149,7 @@ public class UISelectView : UIBase
         InputField.gameObject.SetActive(false);
         btn_VIP.gameObject.SetActive(false);
         TaskMananger.PvpType = GamEnum.PvpType.One;
-        MonoSingleton<UIManager>.Instance.AddMianPanel(gameObject);
+        MonoSingleton<UIManager>.Instance.AddMainPanel(gameObject);
         MonoSingleton<UIManager>.Instance.StickTran(transform.GetChild(0));
         btn_Setting.onClick.AddListener(SettingFunc);
         btn_Setting2.onClick.AddListener(SettingFunc);
@@ -238,7 +238,7 @@ public class UISelectView : UIBase
     {
         MonoSingleton<AudioManager>.Instance.PlaySound(AudioType.Click);
         PvpPanel.SetActive(true);
-        MonoSingleton<UIManager>.Instance.AddMianPanel(PvpPanel);
+        MonoSingleton<UIManager>.Instance.AddMainPanel(PvpPanel);
         IconSet(2);
     }
     
@@ -351,7 +351,7 @@ public class UISelectView : UIBase
         scrollList = BgScrollView.GetComponent<ScrollList>();
         scrollList.SetArrangement(ScrollList.Arrangement.Vertical);
         scrollList.SetHorizontal(0);
-        scrollList.SetVerticle(0);
+        scrollList.SetVertical(0);
         scrollList.MaxPerLine = 1;
 
         GameObject itemPrefab = Resources.Load<GameObject>("Prefabs/Item/Item");
@@ -670,7 +670,7 @@ public class UISelectView : UIBase
     {
         MessageCentre.RemoveMessage(GameDefines.PvpResetPaenlLoad);
         MessageCentre.RemoveMessage("MAINBUTTON");
-        MonoSingleton<UIManager>.Instance.MianPanelRemove();
+        MonoSingleton<UIManager>.Instance.ClearMainPanels();
         DOShakeTween?.Kill();
     }
 }

@@ -889,7 +889,7 @@ public class UIStatusView : UIBase
     /// <summary>
     /// 立即完成摄像机移动动作
     /// </summary>
-    public void ImmidiateCameraMove()
+    public void ImmediateCameraMove()
     {
         if (CanFastForward)
         {
@@ -1192,11 +1192,11 @@ public class UIStatusView : UIBase
             }
             else if (MonoSingleton<GameManager>.Instance.PvpRaceIsRob)
             {
-                RobotCameraController.Instance.MoveBwtweenCamera(true);
+                RobotCameraController.Instance.MoveBetweenCamera(true);
             }
             else
             {
-                RobotCameraController.Instance.MoveBwtweenCamera(false);
+                RobotCameraController.Instance.MoveBetweenCamera(false);
             }
 
 
