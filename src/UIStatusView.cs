@@ -144,8 +144,8 @@ public class UIStatusView : UIBase
     public bool[] FirstEnterArrow = new bool[3];
 
     public RectTransform CanvasTran;
-    private int totleWin = 2;
-    private int totleRound = 2;
+    private int totalWin = 2;
+    private int totalRound = 2;
     private int needaddRound = 1; //一方获胜进入下一回合是要增加的回合数
 
     public bool[] BanPos;        //策划要求限制状态UI移动想应的区域
@@ -195,7 +195,7 @@ public class UIStatusView : UIBase
     Vector3 CancelPos;                       //取消按钮的位置
     public Stage nowstage;                   //当前的关卡数据
     bool GameStop;                           //游戏是否停止
-    int DoubleHitCopunt;
+    int DoubleHitCount;
     bool timeGameOver;
     bool GameOver;
     Tween DoubleHintImageTween;
@@ -206,7 +206,7 @@ public class UIStatusView : UIBase
     public bool IsWait;                    //是否处于摄像机回退的等待状态
     float ShowScore;                       //获得的分数
     bool isShowing;
-    int Playerentrepot;
+    int PlayerLastScore;
     bool isplayer;
     float AddTime;
     bool IsChange;                         //摄像机是否已经转换的信号量，只能用于死活等待的时候
@@ -548,7 +548,7 @@ public class UIStatusView : UIBase
         PvpTimePanel.gameObject.SetActive(true);
         PlayerPVPScore.text = "0";
         NpcScore.text = "0";
-        DoubleHitCountText.text = "X" + DoubleHitCopunt;
+        DoubleHitCountText.text = "X" + DoubleHitCount;
         if (MonoSingleton<GameManager>.Instance.GamePattern == GamEnum.GamePattern.Pvp)
         {
             //对战模式下面才开启时间限制
@@ -572,18 +572,18 @@ public class UIStatusView : UIBase
     {
         PlayerPVPScore.text = PvpMananger.Get().PlayerPvpShotScore + "";
         NpcScore.text = PvpMananger.Get().NpcShotScore + "";
-        int Getnum = 0;
+        int sliderTarget = 0;
         if (arrowType == GamEnum.ArrowType.Npc)     //当前射的是Npc就不进行更改就行了
             return;
         if (TimeTween != null)                //t如果计时条在走就给他停了，每射一次都得重置
         {
             TimeTween.Kill();
         }
-        if (Playerentrepot >= 8)    //如果当前射的箭获得分数为8或以上
+        if (PlayerLastScore >= 8)    //如果当前射的箭获得分数为8或以上
         {
-            Getnum = 1;
-            DoubleHitCopunt++;      //就显示X N以增加倍数
-            DoubleHitCountText.text = "X" + DoubleHitCopunt;
+            sliderTarget = 1;
+            DoubleHitCount++;      //就显示X N以增加倍数
+            DoubleHitCountText.text = "X" + DoubleHitCount;
             DoubleHitCountText.transform.DOScale(new Vector3(1.5f, 1.5f, 1.5f), 0.3f).OnComplete(() =>
             {
                 DoubleHitCountText.transform.DOScale(new Vector3(1f, 1f, 1f), 0.3f);
@@ -592,33 +592,33 @@ public class UIStatusView : UIBase
         }
         else
         {
-            DoubleHitCopunt = 0;    //如果小于则倍数清零
-            Getnum = 0;
+            DoubleHitCount = 0;    //如果小于则倍数清零
+            sliderTarget = 0;
         }
         if (slidertween != null)
         {
             slidertween.Kill();
         }
-        slidertween = DOTween.To(() => Slider.value, (x) => { Slider.value = x; }, Getnum, 0.5f).SetEase(Ease.Linear).OnComplete(() =>
+        slidertween = DOTween.To(() => Slider.value, (x) => { Slider.value = x; }, sliderTarget, 0.5f).SetEase(Ease.Linear).OnComplete(() =>
         {
-            DoubleResetTime = DoubleHitCopunt == 0 ? 0.1f : GameDefines.doubleHitTime * ((8 - PvpMananger.Get().PvpStage.Num) / 8f) < 15 ? 15 : GameDefines.doubleHitTime * ((8 - PvpMananger.Get().PvpStage.Num) / 8f);
+            DoubleResetTime = DoubleHitCount == 0 ? 0.1f : GameDefines.doubleHitTime * ((8 - PvpMananger.Get().PvpStage.Num) / 8f) < 15 ? 15 : GameDefines.doubleHitTime * ((8 - PvpMananger.Get().PvpStage.Num) / 8f);
             TimeTween = DOTween.To(() => Slider.value, (x) => { Slider.value = x; }, 0, DoubleResetTime).OnComplete(() =>
             {
                 StopDoubleHit();            //当前滑动条的动画效果停止，所有的倍数清零这些操作就在停止里实现了！！
-                DoubleHitCopunt = 0;
-                DoubleHitCountText.text = "X" + DoubleHitCopunt;
+                DoubleHitCount = 0;
+                DoubleHitCountText.text = "X" + DoubleHitCount;
                 MessageCentre.RemoveMessage("TimeSlider");
                 MessageCentre.RemoveMessage("DoubleHitCopuntShow");
                 DoubleHintImageTween = null;
             });
         });
 
-        Playerentrepot = 0;
-        if (DoubleHitCopunt == 3)     //当当前倍数等于最大倍数时增加停止特效的方法
+        PlayerLastScore = 0;
+        if (DoubleHitCount == 3)     //当当前倍数等于最大倍数时增加停止特效的方法
         {
-            MessageCentre.AddMessage("DoubleHitCopuntShow", () => DoubleHitCopuntShow());
+            MessageCentre.AddMessage("DoubleHitCopuntShow", () => DoubleHitCountShow());
             MessageCentre.AddMessage("StopDoubleHit", () => StopDoubleHit());
-            MessageCentre.AddMessage("TimeSlider", () => ArrangeSliderVlaue());
+            MessageCentre.AddMessage("TimeSlider", () => ArrangeSliderValue());
         }
     }
     private IEnumerator ShowComboTips()
@@ -630,9 +630,9 @@ public class UIStatusView : UIBase
     /// <summary>
     /// 如果没有命中当前倍数计数的物品就重置为1倍
     /// </summary>
-    public bool DoubleHitCopuntShow()
+    public bool DoubleHitCountShow()
     {
-        if (DoubleHitCopunt >= 3)
+        if (DoubleHitCount >= 3)
         {
         }
         return false;
@@ -653,7 +653,7 @@ public class UIStatusView : UIBase
     /// 当吃到重置进度条或当没有命中则放大进度条
     /// </summary>
     /// <returns></returns>
-    public bool ArrangeSliderVlaue()
+    public bool ArrangeSliderValue()
     {
         return true;
     }
@@ -1096,7 +1096,7 @@ public class UIStatusView : UIBase
         {
             isplayer = false;
             PvpMananger.Get().PlayerPvpShotScore += score;
-            Playerentrepot = score;
+            PlayerLastScore = score;
             MonoSingleton<GameManager>.Instance.PvpRaceIsRob = false;
             if (score >= 10)
             {
@@ -1582,7 +1582,7 @@ public class UIStatusView : UIBase
             Debug.LogError("玩家获胜");
             playerWinTime++;
             needaddRound = 1;
-            totleRound = 2;
+            totalRound = 2;
         }
         else if (npcscore > playerscore)
         {
@@ -1591,13 +1591,13 @@ public class UIStatusView : UIBase
             Debug.LogError("npc获胜");
             npcWinTime++;
             needaddRound = 1;
-            totleRound = 2;
+            totalRound = 2;
         }
         else
         {
             Debug.LogError("平局");
             needaddRound++;
-            totleRound++;
+            totalRound++;
             return false;
         }
         playerscore = 0;
@@ -1612,7 +1612,7 @@ public class UIStatusView : UIBase
         {
 
         }
-        if (playerWinTime >= totleWin || npcWinTime >= totleWin)
+        if (playerWinTime >= totalWin || npcWinTime >= totalWin)
         {
             CannotGoon = true;
             StartCoroutine(waitToCompute());
@@ -1698,19 +1698,19 @@ public class UIStatusView : UIBase
             if (inshowTurns == 0)
             {
                 needShow = YourRound;
-                YourNumRoundText.text = (RobotCameraController.Instance.ArrowCount + needaddRound).ToString() + "/" + totleRound;
+                YourNumRoundText.text = (RobotCameraController.Instance.ArrowCount + needaddRound).ToString() + "/" + totalRound;
                 inshowTurns++;
             }
             else if (!MonoSingleton<GameManager>.Instance.PvpRaceIsRob)
             {
                 needShow = NpcRound;
-                NpcNumRoundText.text = (RobotCameraController.Instance.ArrowCount + needaddRound).ToString() + "/" + totleRound;
+                NpcNumRoundText.text = (RobotCameraController.Instance.ArrowCount + needaddRound).ToString() + "/" + totalRound;
 
             }
             else
             {
                 needShow = YourRound;
-                YourNumRoundText.text = (RobotCameraController.Instance.ArrowCount + needaddRound).ToString() + "/" + totleRound;
+                YourNumRoundText.text = (RobotCameraController.Instance.ArrowCount + needaddRound).ToString() + "/" + totalRound;
 
             }
             needShow.SetActive(true);
