@@ -35,7 +35,7 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
     private List<PvpStage> pvpStages;
     public Image playerIcon;
     private Tween PvpCloseImage;
-    private Tween PvpClosText;
+    private Tween PvpCloseText;
     public Button btn_Close;
     private bool ismove;
 
@@ -124,28 +124,28 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
         }
         if (!(SaveData.Instance.PvpCloseHint && SaveData.Instance.PvpLevelHint))
         {
-            var minus = PvpHintCon.transform.GetComponent<RectTransform>().localPosition;
+            var hintPos = PvpHintCon.transform.GetComponent<RectTransform>().localPosition;
             if (pvpHintType == GamEnum.PvpHintType.LevelClose)
             {
                 
-                minus.y = 300;
-                PvpHintCon.transform.GetComponent<RectTransform>().localPosition = minus;
+                hintPos.y = 300;
+                PvpHintCon.transform.GetComponent<RectTransform>().localPosition = hintPos;
                 ClosePanelText.text = GameDefines.PvpCloseLevelPanelHint;
 
             }
             else if (pvpHintType == GamEnum.PvpHintType.PanelClose)
             {
-                minus.y = -819;
-                minus.x = -32;
-                PvpHintCon.transform.GetComponent<RectTransform>().localPosition = minus;
+                hintPos.y = -819;
+                hintPos.x = -32;
+                PvpHintCon.transform.GetComponent<RectTransform>().localPosition = hintPos;
                 ClosePanelText.text = GameDefines.PvpClosePanelHint;
             }
             PvpCloseHint.gameObject.SetActive(true);
             ClosePanelText.gameObject.SetActive(true);
             ClosePanelText.transform.localScale=new Vector3(0.5f,0.5f,0.5f);
-            var dis = PvpCloseHint.transform.localEulerAngles;
-             dis.z = 50;
-            PvpClosText = ClosePanelText.transform.DOScale(new Vector3(1.3f, 1.3f, 1.3f), 1f).SetEase(Ease.InOutQuad).SetLoops(6, LoopType.Yoyo);
+            var angles = PvpCloseHint.transform.localEulerAngles;
+             angles.z = 50;
+            PvpCloseText = ClosePanelText.transform.DOScale(new Vector3(1.3f, 1.3f, 1.3f), 1f).SetEase(Ease.InOutQuad).SetLoops(6, LoopType.Yoyo);
             if (pvpHintType== GamEnum.PvpHintType.PanelClose)
             {
                 PvpCloseImage = PvpCloseHint.transform
@@ -157,7 +157,7 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
             
             if (pvpHintType == GamEnum.PvpHintType.LevelClose)
             {
-                PvpCloseImage = PvpCloseHint.transform.DORotate(dis, 1, RotateMode.Fast).SetEase(Ease.Linear).SetLoops(6, LoopType.Yoyo).OnComplete(() =>
+                PvpCloseImage = PvpCloseHint.transform.DORotate(angles, 1, RotateMode.Fast).SetEase(Ease.Linear).SetLoops(6, LoopType.Yoyo).OnComplete(() =>
                 {
                     ClosePanelDataSet(pvpHintType);
                 });
@@ -182,7 +182,7 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
             }
 
             PvpCloseImage.Kill();
-            PvpClosText.Kill();
+            PvpCloseText.Kill();
         }
      }
     public Image PvpCloseHint;
@@ -228,7 +228,7 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
             VSPanel.SetActive(false);
             vstween?.Kill();
             MonoSingleton<AudioManager>.Instance.StopMusicPlay();
-            StopCoroutine("GorldReset");
+            StopCoroutine("GoldReset");
         };
         EventTriggerListener.Get(PvpClose.gameObject).onDrag= (a) =>
         {
@@ -297,16 +297,16 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
     {
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
-            foreach (var VARIABLE in images)
+            foreach (var image in images)
             {
-                VARIABLE.gameObject.SetActive(true);
+                image.gameObject.SetActive(true);
             }
         }
         else
         {
-            foreach (var VARIABLE in images)
+            foreach (var image in images)
             {
-                VARIABLE.gameObject.SetActive(false);
+                image.gameObject.SetActive(false);
             }
         }
 
@@ -375,9 +375,9 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
         for (int i = 0; i < childCount; i++)
             
         {
-            var dis = Con.GetChild(i);
+            var item = Con.GetChild(i);
            
-            ItemStsus=dis.GetComponent<ItemStsus>();
+            ItemStsus=item.GetComponent<ItemStsus>();
             var pvpStage = pvpStages[i];
             ItemStsus.ResetTextShow(pvpStage, pvPType);
             if (!PvpMananger.Get().GetWaveIsUnlock(pvpStage.Num))
@@ -389,14 +389,14 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
             }
 
             //如果已解锁则可以点击进入战斗 没有解锁则提示要多少分数解锁
-            EventTriggerListener.Get(dis.transform.Find("OpenGame").gameObject).onClick = (a) =>
+            EventTriggerListener.Get(item.transform.Find("OpenGame").gameObject).onClick = (a) =>
             {
                 MonoSingleton<AudioManager>.Instance.AudioPlay(AudioType.Click);
                 if (!SaveData.Instance.PvpLevelHint)
                 {
                     ClosePanelDataSet(GamEnum.PvpHintType.LevelClose);
                 }
-                Parameterinsatcen();
+                ParameterReset();
                 if (PvpMananger.Get().GetWaveIsUnlock(pvpStage.Num))
                 {
                     
@@ -417,10 +417,10 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
                    
                 }
             };
-            EventTriggerListener.Get(dis.transform.Find("Abs").gameObject).onClick = (a) =>
+            EventTriggerListener.Get(item.transform.Find("Abs").gameObject).onClick = (a) =>
             {
                 MonoSingleton<AudioManager>.Instance.AudioPlay(AudioType.Click);
-                Parameterinsatcen();
+                ParameterReset();
                 if (PvpMananger.Get().GetWaveIsUnlock(pvpStage.Num))
                 {
                     StopAllCoroutines();
@@ -471,11 +471,11 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
         
        int index = Random.Range(rectchild-2, rectchild);
         float time = index * this.time;
-        var dis = rect.transform.localPosition;
-        dis.y = 0;
-        rect.transform.localPosition = dis;
+        var startPos = rect.transform.localPosition;
+        startPos.y = 0;
+        rect.transform.localPosition = startPos;
  
-        GorldCount = pvpStage.Infee;
+        GoldCount = pvpStage.Infee;
         DebugHelp.DebugLogError(MonoSingleton<GameManager>.Instance.PlayerScore+"     玩家数据", this);
         RankPerson person = PvpMananger.Get().GetPvPNpc(MonoSingleton<GameManager>.Instance.PlayerScore);
         PvpMananger.Get().NpcData = person;
@@ -498,26 +498,26 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
         vstween = rect.transform.DOLocalMoveY(index* itemheight, time).SetEase(Ease.Linear).OnComplete(
             () =>
             {
-                var car = rect.transform.localPosition;
-                car.y = index * itemheight;
-                rect.transform.localPosition = car;
+                var endPos = rect.transform.localPosition;
+                endPos.y = index * itemheight;
+                rect.transform.localPosition = endPos;
                 MonoSingleton<AudioManager>.Instance.StopMusicPlay();
                 NpcName.text = person.Name;
                 NpcScore.text = person.Score+string.Empty;
-                vstween = DOTween.To(() => delayTiem, x => delayTiem = x, 0, delayTiem).SetEase(Ease.Linear).OnComplete(
+                vstween = DOTween.To(() => delayTime, x => delayTime = x, 0, delayTime).SetEase(Ease.Linear).OnComplete(
                     () =>
                     {
-                        StartCoroutine("GorldReset");
-                        DOTween.To(() => MaxGrld, x => MaxGrld = x, pvpStage.Reward,changeTime).SetEase(Ease.Linear).OnComplete(
+                        StartCoroutine("GoldReset");
+                        DOTween.To(() => MaxGold, x => MaxGold = x, pvpStage.Reward,changeTime).SetEase(Ease.Linear).OnComplete(
                             () =>
                             {
                                 MaxAwared.text =
                                     pvpStage.Reward+string.Empty;
                             });
-                        vstween = DOTween.To(() => GorldCount, x => GorldCount = x, 0, changeTime).SetEase(Ease.Linear).OnComplete(
+                        vstween = DOTween.To(() => GoldCount, x => GoldCount = x, 0, changeTime).SetEase(Ease.Linear).OnComplete(
                             ()=>
                                 {
-                                    StopCoroutine("GorldReset");
+                                    StopCoroutine("GoldReset");
                                     PlyerAwared.text = "0";
                                     NpcAwared.text = "0";
                                     CutScene(pvpStage.LevelPrefab);
@@ -561,25 +561,25 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
     
     #region 战斗前界面金豆 变化
     
-        private int GorldCount;
-        private int MaxGrld;
+        private int GoldCount;
+        private int MaxGold;
         private float time = 0.7f;
-        private float delayTiem = 0.6f;
+        private float delayTime = 0.6f;
         private float changeTime = 0.7f;
-        public void Parameterinsatcen()
+        public void ParameterReset()
         {
             changeTime = 0.7f;
-            MaxGrld = 0;
+            MaxGold = 0;
             time = 0.1f;
-            delayTiem = 0.6f;
+            delayTime = 0.6f;
         }
-        IEnumerator GorldReset()
+        IEnumerator GoldReset()
         {
             yield return null;
            
-            MaxAwared.text = MaxGrld+string.Empty;
-            NpcAwared.text= PlyerAwared.text = GorldCount +string.Empty;
-            StartCoroutine("GorldReset");
+            MaxAwared.text = MaxGold+string.Empty;
+            NpcAwared.text= PlyerAwared.text = GoldCount +string.Empty;
+            StartCoroutine("GoldReset");
         }
 
       
@@ -622,10 +622,10 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
         
         if (PvpMananger.Get().PvpStage ==null)
         {
-            int md = PvpMananger.Get().GetWaveData();
-            if (md>0)
+            int unlocked = PvpMananger.Get().GetWaveData();
+            if (unlocked>0)
             {
-                indexitem = md;
+                indexitem = unlocked;
             }
         }
         else
@@ -637,22 +637,22 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
        
         
         float targetnumber =0;
-        var curper = Con.GetComponent<RectTransform>().localPosition;
+        var conPos = Con.GetComponent<RectTransform>().localPosition;
         
         if (indexitem>0)
         {
             targetnumber =indexitem-1>0?((indexitem-2) * GridLayoutGroup.cellSize.x ) * -1 :0;
-            curper.x = targetnumber;
-            Con.GetComponent<RectTransform>().localPosition = curper;
-            curper.x = ((indexitem-1)* GridLayoutGroup.cellSize.x) * -1;
+            conPos.x = targetnumber;
+            Con.GetComponent<RectTransform>().localPosition = conPos;
+            conPos.x = ((indexitem-1)* GridLayoutGroup.cellSize.x) * -1;
           
         }
         else
         {
-            curper.x = 0;
+            conPos.x = 0;
         }
         
-        RectMoveTween = Con.GetComponent<RectTransform>().DOLocalMoveX(curper.x, 0.5f).OnComplete(() =>
+        RectMoveTween = Con.GetComponent<RectTransform>().DOLocalMoveX(conPos.x, 0.5f).OnComplete(() =>
         {
             CutLevelButtonSatusSet();
         });
@@ -805,10 +805,10 @@ public class PvpSenMessage : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
     /// <summary>
     /// 界面出现动画
     /// </summary>
-    public void PanelMove(bool TrueOrrfalse)
+    public void PanelMove(bool trueOrFalse)
     {
        
-        if (TrueOrrfalse)
+        if (trueOrFalse)
         {
             transform.DOLocalMoveX(0, 0.3f).SetEase(Ease.Linear).SetAutoKill().OnComplete(
                 () => { ThisCanvasGroup.DOFade(1, 0.3f).SetEase(Ease.Linear).SetAutoKill(); });
