@@ -115,8 +115,8 @@ public class UISelectView : UIBase
     Vector2 avatarSize;
     private float aaa = 1686.3f;
     
-    Tween GorldAniTween, DimAniTween;
-    float couontTime;
+    Tween GoldAniTween, DimAniTween;
+    float countTime;
 
     public GameObject NewTipsPage;
     public Text text_TipsLevel;
@@ -209,20 +209,20 @@ public class UISelectView : UIBase
 
         if (MonoSingleton<UIManager>.Instance.GetUI<UIShoppingView>())
         {
-            var a = MonoSingleton<UIManager>.Instance.GetUI<UIShoppingView>().gameObject;
+            var panel = MonoSingleton<UIManager>.Instance.GetUI<UIShoppingView>().gameObject;
             MonoSingleton<UIManager>.Instance.GetUI<UIShoppingView>().gameObject.SetActive(index == 1);
             if (index == 1)
             {
-                a.transform.SetSiblingIndex(3);
+                panel.transform.SetSiblingIndex(3);
             }
         }
         if (MonoSingleton<UIManager>.Instance.GetUI<UIMoneyView>())
         {
-            var a = MonoSingleton<UIManager>.Instance.GetUI<UIMoneyView>().gameObject;
+            var panel = MonoSingleton<UIManager>.Instance.GetUI<UIMoneyView>().gameObject;
             MonoSingleton<UIManager>.Instance.GetUI<UIMoneyView>().gameObject.SetActive(index == 3);
             if (index == 3)
             {
-                a.transform.SetSiblingIndex(3);
+                panel.transform.SetSiblingIndex(3);
             }
         }
     }
@@ -384,8 +384,8 @@ public class UISelectView : UIBase
 
     public void TaskHit(int index = 1)
     {
-        var a = TaskMananger.GetIsFinish();
-        if (a&&index == 1)
+        var isFinish = TaskMananger.GetIsFinish();
+        if (isFinish&&index == 1)
         {
             TaskHitRedDot.alpha = 1;
             DoShakeRotate();
@@ -393,7 +393,7 @@ public class UISelectView : UIBase
 
         if (index == 0)
         {
-            TaskHitRedDot.alpha = a ? 1 : 0;
+            TaskHitRedDot.alpha = isFinish ? 1 : 0;
         }
     }
 
@@ -434,34 +434,34 @@ public class UISelectView : UIBase
     /// <summary>
     /// 更新金币数量
     /// </summary>
-    public void FreshCoinsShow(int count = 0 ,bool a=false)
+    public void FreshCoinsShow(int count = 0 ,bool quiet=false)
     {
         
 
-        if (!a)
-            couontTime = 3;
+        if (!quiet)
+            countTime = 3;
         else
         {
-            couontTime = 0.5f;
+            countTime = 0.5f;
         }
 
         if (count!=0)
         {
-            if (GorldAniTween != null)
-                GorldAniTween.Kill();
+            if (GoldAniTween != null)
+                GoldAniTween.Kill();
             int m_count = SaveData.Instance.PlayerGold;
             SaveData.Instance.PlayerGold =SaveData.Instance.PlayerGold + count <=0?0 : SaveData.Instance.PlayerGold + count;
-            GorldAniTween = DOTween.To(() => { return m_count; }, ((x) => { m_count = x; }),
-                SaveData.Instance.PlayerGold, couontTime).SetAutoKill(true).OnComplete(
+            GoldAniTween = DOTween.To(() => { return m_count; }, ((x) => { m_count = x; }),
+                SaveData.Instance.PlayerGold, countTime).SetAutoKill(true).OnComplete(
                 () => { Gold.text  = SaveData.Instance.PlayerGold.ToString(); });
-            GorldAniTween.OnUpdate(() => { Gold.text = m_count + string.Empty; });
+            GoldAniTween.OnUpdate(() => { Gold.text = m_count + string.Empty; });
 
             
         }
 
         Gold.text = SaveData.Instance.PlayerGold.ToString();
         
-        if(a==false)
+        if(quiet==false)
         {
             MonoSingleton<UIManager>.Instance.ShowUI("GoldView");
             MonoSingleton<UIManager>.Instance.GetUI<UIGoldView>().StartEffect(count);
@@ -472,7 +472,7 @@ public class UISelectView : UIBase
     /// <summary>
     /// 更新钻石数量
     /// </summary>
-    public void FreshDiamondShow(int count = 0,bool a= false)
+    public void FreshDiamondShow(int count = 0,bool quiet= false)
     {
         if (count!=0)
         {
@@ -489,7 +489,7 @@ public class UISelectView : UIBase
 
         PlayerDiamond.text = SaveData.Instance.PlayerDiamond.ToString();
 
-        if(a==false)
+        if(quiet==false)
         {
             MonoSingleton<UIManager>.Instance.ShowUI("GoldView");
             MonoSingleton<UIManager>.Instance.GetUI<UIGoldView>().StartEffect(count, 1);
@@ -588,24 +588,24 @@ public class UISelectView : UIBase
 
     void ComputeOldLevel()
     {
-        var tempList=MonoSingleton<GameManager>.Instance.ReadStageRewardList;
+        var rewards=MonoSingleton<GameManager>.Instance.ReadStageRewardList;
         for (int i = 0; i < SaveData.Instance.NowLevel-1; i++)
         {
-            int temp = SaveData.Instance.LevelMedal[i];
-            if (temp == 1)
+            int medal = SaveData.Instance.LevelMedal[i];
+            if (medal == 1)
             {
-                tipsGold += tempList[i].Gold;
+                tipsGold += rewards[i].Gold;
             }
-            else if (temp == 2)
+            else if (medal == 2)
             {
-                tipsGold += tempList[i].Sliver;
+                tipsGold += rewards[i].Sliver;
             }
-            else if (temp == 3)
+            else if (medal == 3)
             {
-                tipsGold += tempList[i].Copper;
+                tipsGold += rewards[i].Copper;
             }
 
-            tipsTalent += tempList[i].Skill;
+            tipsTalent += rewards[i].Skill;
         }
 
         text_TipsGold.text = tipsGold.ToString();
