@@ -12,7 +12,7 @@ public static class GameDefines
     /// <summary>连击计时条的时长</summary>
     public const float doubleHitTime = 20f;
     /// <summary>重开对战界面的消息名</summary>
-    public const string PvpResetPaenlLoad = "PvpResetPaenlLoad";
+    public const string PvpResetPanelLoad = "PvpResetPaenlLoad";
     public const string PvpClosePanelHint = "DRAG RIGHT TO CLOSE";
     public const string PvpCloseLevelPanelHint = "TAP HERE TO CLOSE";
 }

@@ -244,7 +244,7 @@ public class UISelectView : UIBase
     
     public void MessageRegister()
     {
-        MessageCentre.AddMessage(GameDefines.PvpResetPaenlLoad, OpenPvpPanel());
+        MessageCentre.AddMessage(GameDefines.PvpResetPanelLoad, OpenPvpPanel());
     }
 
     public MessageCentre.MessUpdate OpenPvpPanel()
@@ -668,7 +668,7 @@ public class UISelectView : UIBase
 
     private void OnDestroy()
     {
-        MessageCentre.RemoveMessage(GameDefines.PvpResetPaenlLoad);
+        MessageCentre.RemoveMessage(GameDefines.PvpResetPanelLoad);
         MessageCentre.RemoveMessage("MAINBUTTON");
         MonoSingleton<UIManager>.Instance.ClearMainPanels();
         DOShakeTween?.Kill();

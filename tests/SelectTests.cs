@@ -273,7 +273,7 @@ public class SelectTests
         {
             Click("m_Bottom/btn_Pvp");
         }
-        MessageCentre.PlayMessage(way == 1 ? GameDefines.PvpResetPaenlLoad : "none");
+        MessageCentre.PlayMessage(way == 1 ? GameDefines.PvpResetPanelLoad : "none");
         Host.Wait(0.5f);
         Assert.True(Shown("PvpPanel"));
         Assert.Equal("ChallengeClick", Host.Find(Menu + "m_Bottom/btn_Select").GetComponent<Image>().sprite.name);
