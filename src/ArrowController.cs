@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using DG.Tweening;
 using System.Collections;
-using System;
 using System.Linq;
 
 public class ArrowController : MonoBehaviour
